@@ -1,0 +1,14 @@
+namespace CppBllWrapper.FutureBiz
+{
+    /// <summary>
+    /// Trading purpose of an order. UnknownAimType is the last member.
+    /// </summary>
+    public enum AimType
+    {
+        Hedging,
+        Speculate,
+        Arbitrage,
+        MarketMaker,
+        UnknownAimType
+    }
+}

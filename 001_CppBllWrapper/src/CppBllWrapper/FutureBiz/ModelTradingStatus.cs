@@ -1,0 +1,13 @@
+namespace CppBllWrapper.FutureBiz
+{
+    /// <summary>
+    /// Run state of a model trading task.
+    /// </summary>
+    public enum ModelTradingStatus
+    {
+        Unstarted,
+        Running,
+        Stopped,
+        Cancelled
+    }
+}

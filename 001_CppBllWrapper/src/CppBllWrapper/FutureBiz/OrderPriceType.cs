@@ -1,0 +1,13 @@
+namespace CppBllWrapper.FutureBiz
+{
+    /// <summary>
+    /// Price kind of an order. The unknown value is the last member.
+    /// </summary>
+    public enum OrderPriceType
+    {
+        AnyPrice,
+        LimitPrice,
+        BestPrice,
+        UnknownOrderPriceType
+    }
+}

@@ -1,0 +1,16 @@
+namespace CppBllWrapper.FutureBiz
+{
+    /// <summary>
+    /// Rule for deriving an order's volume.
+    /// </summary>
+    public enum PlaceOrderRuleType
+    {
+        UserDefVolume,
+        FixedCapitalRatio,
+        FixedAmount,
+        FixedOriginal,
+        MarketValue,
+        Lever,
+        Unknown
+    }
+}

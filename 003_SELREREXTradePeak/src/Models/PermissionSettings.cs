@@ -1,0 +1,11 @@
+using SELREREX.TradePeak.Controls;
+
+namespace SELREREX.TradePeak.Models
+{
+    /// <summary>
+    /// This has no members yet.
+    /// </summary>
+    public class PermissionSettings
+    {
+    }
+}

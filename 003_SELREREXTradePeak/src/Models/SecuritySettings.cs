@@ -1,0 +1,12 @@
+using SELREREX.TradePeak.Controls;
+
+namespace SELREREX.TradePeak.Models
+{
+    /// <summary>
+    /// This has no members yet.
+    /// </summary>
+    public  class SecuritySettings
+    {
+       
+    }
+}

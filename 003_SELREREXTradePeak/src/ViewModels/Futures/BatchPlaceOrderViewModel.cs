@@ -1,0 +1,20 @@
+using CppBllWrapper;
+using SELREREX.Utility.Text;
+
+using SELREREX.Utility.Extensions;
+using SELREREX.TradePeak.Entity;
+using SELREREX.TradePeak.Model;
+using SELREREX.TradePeak.Common;
+using GalaSoft.MvvmLight.CommandWpf;
+
+namespace SELREREX.TradePeak.ViewModels.Futures
+{
+    /// <summary>
+    /// Batch order screen. All of its behavior comes from BaseGangedViewModel.
+    /// </summary>
+    public class BatchPlaceOrderViewModel : BaseGangedViewModel
+    {
+        public BatchPlaceOrderViewModel()
+        { }
+    }
+}
