@@ -15,7 +15,7 @@ namespace SELREREX.TradePeak.Entity
             // The default quote has a code and five empty levels, but no contract, so rounding is
             // skipped.
             this.tick = new TickDeepLevel() { codeId = new CodeID() };
-            this.ComplementBidAsks(tick);
+            ComplementBidAsks(tick);
             this.RoundDoublue();
         }
 

@@ -29,7 +29,19 @@ namespace CppBllWrapper
         Greater,
         Less,
         Satisfy,
-        NoSatisfy
+        NoSatisfy,
+        None = Unknown,
+        APointCoverBPoint = Money,
+        APointCoverBRate = Percent,
+        PointEntrust = Point,
+        PointMinite = Minute,
+        PointSecond = Second,
+        RelationAdd = Add,
+        RelationMinus = Reduce,
+        RelationGreat = Greater,
+        RelationLess = Less,
+        RelationOption = Satisfy,
+        RelationNone = NoSatisfy
     };
 
     public class AssistConditionParamValue

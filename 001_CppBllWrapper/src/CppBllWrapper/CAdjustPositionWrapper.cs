@@ -1,4 +1,6 @@
+#if NATIVE_BRIDGE
 using TradePeak.FutureBiz;
+#endif
 
 namespace CppBllWrapper
 {
@@ -26,6 +28,7 @@ namespace CppBllWrapper
         public int postionSize { get; set; }
     };
 
+#if NATIVE_BRIDGE
     class CAdjustPositionWrapper : IAdjustPositionClr
 	{
 		unsafe IAdjustPosition* m_pAdjustPosition;
@@ -39,4 +42,5 @@ namespace CppBllWrapper
 			m_pAdjustPosition = pAdjustPosition;
 		}
 	}
+#endif
 }

@@ -9,6 +9,9 @@ namespace CppBllWrapper.FutureBiz
         Speculate,
         Arbitrage,
         MarketMaker,
-        UnknownAimType
+        UnknownAimType,
+        HEDGE = Hedging,
+        UnknowAim = UnknownAimType,
+        Postion = Speculate, Argument1 = Speculate
     }
 }

@@ -7,6 +7,9 @@ namespace CppBllWrapper.FutureBiz
     {
         NumToLever,
         LeverToNum,
-        Unknown
+        Unknown,
+        CR_NumToLever = NumToLever, NUM = NumToLever, KQ = NumToLever, Week = NumToLever,
+        CR_LeverToNum = LeverToNum, LEVER = LeverToNum, NKHeight = LeverToNum, Day = LeverToNum,
+        CR_Unknown = Unknown
     }
 }

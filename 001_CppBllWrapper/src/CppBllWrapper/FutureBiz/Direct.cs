@@ -7,6 +7,9 @@ namespace CppBllWrapper.FutureBiz
     {
         Buy,
         Sell,
-        UnknownDirect
+        UnknownDirect,
+        BUY = Buy, DIRECT_BUY = Buy, DirectLong = Buy, Long = Buy, _Buy = Buy,
+        SALE = Sell, SELL = Sell, DirectShort = Sell, Short = Sell,
+        DirectUnknown = UnknownDirect
     }
 }

@@ -1,4 +1,4 @@
-namespace CppBllWrapper.FutureBiz
+namespace CppBllWrapper
 {
     /// <summary>
     /// Run state of a model trading task.
@@ -8,6 +8,10 @@ namespace CppBllWrapper.FutureBiz
         Unstarted,
         Running,
         Stopped,
-        Cancelled
+        Cancelled,
+        Paused,
+        Unknown,
+        kModelTradingOpening,
+        kModelTradingTracking
     }
 }

@@ -8,6 +8,9 @@ namespace CppBllWrapper.FutureBiz
         AnyPrice,
         LimitPrice,
         BestPrice,
-        UnknownOrderPriceType
+        UnknownOrderPriceType,
+        Price = LimitPrice, LIMIT = LimitPrice,
+        MarketPrice = AnyPrice,
+        MARKET_BEST = BestPrice, BestPriceMarket = BestPrice
     }
 }

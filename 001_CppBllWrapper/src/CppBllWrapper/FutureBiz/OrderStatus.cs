@@ -13,6 +13,7 @@ namespace CppBllWrapper.FutureBiz
         PartiallyCancelled,
         Cancelled,
         UnknownStatus,
-        SysCancelled
+        SysCancelled,
+        UnknownOS = UnknownStatus
     }
 }

@@ -7,6 +7,10 @@ namespace CppBllWrapper.FutureBiz
     {
         Open,
         Cover,
-        UnknownPositionType
+        UnknownPositionType,
+        Auto,
+        PtOpen = Open, Today = Open, Normal = Open, Long = Open,
+        PtCover = Cover, History = Cover, Close = Cover, Speculation = Cover, Short = Cover,
+        PtUnknown = UnknownPositionType
     }
 }

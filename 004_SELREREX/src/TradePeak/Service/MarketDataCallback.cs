@@ -6,7 +6,6 @@ using System.Diagnostics;
 using CppBllWrapper.FutureBiz;
 using SELREREX.Utility.Common;
 using SELREREX.TradePeak.Service.Futures;
-using SELREREX.Utility.Service;
 
 namespace SELREREX.TradePeak.Service
 {

@@ -163,7 +163,7 @@ namespace SELREREX.TradePeak.Service.Futures
         /// 获取目录列表
         /// </summary>
         /// <returns></returns>
-        public static List<CategoryEntity> GetCategoryList(CppBllWrapper.ExchangePlace? exch)
+        public static List<CategoryEntity> GetCategoryList(CppBllWrapper.ExchangePlace? exch = null)
         {
             List<CategoryEntity> result = new List<CategoryEntity>();
             // The lock guards only the snapshot; the returned list is a copy, but the

@@ -6,8 +6,8 @@ namespace SELREREX.TradePeak.Service.Futures
 {
     public class MarketDataDeepLevelData
     {
-        public event EventHandler<Entity.DataDeepLevelDataArgs> ContractPropertyChanged;
-        public event EventHandler<Entity.DataDeepLevelDataArgs> DataDeepLevelDataChanged;
+        public event EventHandler<DataDeepLevelDataArgs> ContractPropertyChanged;
+        public event EventHandler<DataDeepLevelDataArgs> DataDeepLevelDataChanged;
 
         Dictionary<string, SELREREX.TradePeak.Entity.TickDeepLevelEntity> codeDics = new Dictionary<string, Entity.TickDeepLevelEntity>();
         Dictionary<CppBllWrapper.ExchangePlace, Dictionary<string, Dictionary<string, SELREREX.TradePeak.Entity.TickDeepLevelEntity>>> tickDics = new Dictionary<CppBllWrapper.ExchangePlace, Dictionary<string, Dictionary<string, Entity.TickDeepLevelEntity>>>();
@@ -101,7 +101,7 @@ namespace SELREREX.TradePeak.Service.Futures
                 // thread calling an Add method waits until they return.
                 if (ContractPropertyChanged != null)
                 {
-                    ContractPropertyChanged(this, new Entity.DataDeepLevelDataArgs() { TickEntitys = Tickdeeplevels });
+                    ContractPropertyChanged(this, new DataDeepLevelDataArgs() { TickEntitys = Tickdeeplevels });
                 }
             }
         }
@@ -167,7 +167,7 @@ namespace SELREREX.TradePeak.Service.Futures
                 }
                 if (DataDeepLevelDataChanged != null)
                 {
-                    DataDeepLevelDataChanged(this, new Entity.DataDeepLevelDataArgs() { TickEntitys = deeplevels });
+                    DataDeepLevelDataChanged(this, new DataDeepLevelDataArgs() { TickEntitys = deeplevels });
                 }
             }
         }

@@ -8,9 +8,9 @@ namespace SELREREX.TradePeak.Service.Futures
     {
 
         private List<SELREREX.TradePeak.Entity.ModelTradingDataEntity> modelTradingDataEntityList = new List<Entity.ModelTradingDataEntity>();
-        public event EventHandler<Entity.ModelTradingDataArgs> ModelTradingDataEntityDataChanged;
+        public event EventHandler<ModelTradingDataArgs> ModelTradingDataEntityDataChanged;
 
-        public event EventHandler<SELREREX.TradePeak.Entity.TradeUserIndexArgs> ModelTradingDataEntityDataDeleted;
+        public event EventHandler<TradeUserIndexArgs> ModelTradingDataEntityDataDeleted;
 
         /// <summary>
         /// The lock only covers returning the reference. Callers that enumerate the list get no
@@ -55,7 +55,7 @@ namespace SELREREX.TradePeak.Service.Futures
                 }
                 // Listeners get the live list, not a copy, while the lock is still held.
                 if (ModelTradingDataEntityDataChanged != null)
-                    ModelTradingDataEntityDataChanged(this, new Entity.ModelTradingDataArgs() { ModelTradingDataEntity=entity,ModelTradingDataEntityList=ModelTradingDataEntityList});
+                    ModelTradingDataEntityDataChanged(this, new ModelTradingDataArgs() { ModelTradingDataEntity=entity,ModelTradingDataEntityList=ModelTradingDataEntityList});
          
             }
         }
@@ -76,7 +76,7 @@ namespace SELREREX.TradePeak.Service.Futures
                     }
                 }
                 if (ModelTradingDataEntityDataDeleted != null)
-                    ModelTradingDataEntityDataDeleted(this, new SELREREX.TradePeak.Entity.TradeUserIndexArgs() {LogUserId=loginId });
+                    ModelTradingDataEntityDataDeleted(this, new TradeUserIndexArgs() {LogUserId=loginId });
 
             }
         }

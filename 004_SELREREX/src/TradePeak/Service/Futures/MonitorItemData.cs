@@ -6,9 +6,9 @@ namespace SELREREX.TradePeak.Service.Futures
 {
     public class MonitorItemData
     {
-        public event EventHandler<Entity.MonitorItemDataArgs> MonitorItemDataChanged;
+        public event EventHandler<MonitorItemDataArgs> MonitorItemDataChanged;
 
-        public event EventHandler<SELREREX.TradePeak.Entity.TradeUserIndexArgs> MonitorItemDataDeleted;
+        public event EventHandler<TradeUserIndexArgs> MonitorItemDataDeleted;
 
         private List<SELREREX.TradePeak.Entity.MonitorItemEntity> monitorItemList = new List<Entity.MonitorItemEntity>();
 
@@ -51,7 +51,7 @@ namespace SELREREX.TradePeak.Service.Futures
                 }
                 // Listeners get the live list, not a copy, while the lock is still held.
                 if (MonitorItemDataChanged != null)
-                    MonitorItemDataChanged(this, new Entity.MonitorItemDataArgs() { MonitorItemEntity = entity, MonitorItemEntityList = monitorItemList });
+                    MonitorItemDataChanged(this, new MonitorItemDataArgs() { MonitorItemEntity = entity, MonitorItemEntityList = monitorItemList });
          
             }
         }
@@ -72,7 +72,7 @@ namespace SELREREX.TradePeak.Service.Futures
                     }
                 }
                 if (MonitorItemDataDeleted != null)
-                    MonitorItemDataDeleted(this, new SELREREX.TradePeak.Entity.TradeUserIndexArgs() { LogUserId = loginId });
+                    MonitorItemDataDeleted(this, new TradeUserIndexArgs() { LogUserId = loginId });
 
             }
         }

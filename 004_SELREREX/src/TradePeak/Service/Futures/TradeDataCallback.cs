@@ -8,7 +8,6 @@ using System.Threading.Tasks;
 using System.Diagnostics;
 using SELREREX.Utility.Sound;
 using SELREREX.Utility.Common;
-using SELREREX.Utility.Service;
 
 namespace SELREREX.TradePeak.Service.Futures
 {

@@ -91,6 +91,9 @@ namespace SELREREX.TradePeak.Service
     public enum DataCollectionChangedAction
     {
         AddOrUpdate,
-        Remove
+        Remove,
+        Add = AddOrUpdate,
+        Update = AddOrUpdate,
+        Del = Remove
     }
 }

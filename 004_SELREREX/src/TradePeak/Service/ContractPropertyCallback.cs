@@ -1,8 +1,8 @@
 using CppBllWrapper.FutureBiz;
 using System.Collections.Generic;
-using SELREREX.SelvoZa.Service.Futures;
+using SELREREX.TradePeak.Service.Futures;
 
-namespace SELREREX.SelvoZa.Service
+namespace SELREREX.TradePeak.Service
 {
     /// <summary>
     /// Receives contract property batches from the wrapper layer and forwards them into the data

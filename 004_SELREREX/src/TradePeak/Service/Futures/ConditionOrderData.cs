@@ -1,9 +1,9 @@
 using CppBllWrapper;
 using System;
 using System.Collections.Generic;
-using SELREREX.SelvoZa.Entity;
+using SELREREX.TradePeak.Entity;
 
-namespace SELREREX.SelvoZa.Service.Futures
+namespace SELREREX.TradePeak.Service.Futures
 {
     /// <summary>
     /// 条件单管理单元

@@ -1,9 +1,10 @@
+using CppBllWrapper;
 using CppBllWrapper.FutureBiz;
 using System;
 using System.Collections.Generic;
-using SELREREX.SelvoZa.Entity;
+using SELREREX.TradePeak.Entity;
 
-namespace SELREREX.SelvoZa.Service.Futures
+namespace SELREREX.TradePeak.Service.Futures
 {
     /// <summary>
     /// 绑定银行数据管理单元

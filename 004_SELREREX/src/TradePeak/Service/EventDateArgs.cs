@@ -1,9 +1,9 @@
 using System;
 using CppBllWrapper;
-using SELREREX.SelvoZa.Entity;
+using SELREREX.TradePeak.Entity;
 using System.Collections.Generic;
 
-namespace SELREREX.SelvoZa.Service
+namespace SELREREX.TradePeak.Service
 {
     /// <summary>
     /// 交易中心用户索引

@@ -2,9 +2,9 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using CppBllWrapper;
-using SELREREX.SelvoZa.Entity;
+using SELREREX.TradePeak.Entity;
 
-namespace SELREREX.SelvoZa.Service.Futures
+namespace SELREREX.TradePeak.Service.Futures
 {
     /// <summary>
     /// 资金管理单元

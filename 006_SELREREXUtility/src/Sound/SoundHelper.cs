@@ -1,0 +1,41 @@
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Media;
+
+namespace SELREREX.Utility.Sound
+{
+    /// <summary>
+    /// Plays the wav file of a sound. A sound plays when it is in SoundList and its file exists.
+    /// </summary>
+    public static class SoundHelper
+    {
+        public static List<SoundItem> SoundList { get; set; } = new List<SoundItem>()
+        {
+            new SoundItem() { Title = "系统", SoundID = SoundIDs.System, ParentID = "-1" },
+            new SoundItem() { Title = "启动", SoundID = SoundIDs.Start, ParentID = SoundIDs.System, Path = @"Sounds\Start.wav" },
+            new SoundItem() { Title = "登录", SoundID = SoundIDs.LoginIn, ParentID = SoundIDs.System, Path = @"Sounds\LoginIn.wav" },
+        };
+
+        public static void PlaySound(string soundId)
+        {
+            SoundItem item = SoundList.FirstOrDefault(s => s.SoundID == soundId);
+            if (item != null)
+            {
+                PlaySoundByFile(item.Path);
+            }
+        }
+
+        public static void PlaySoundByFile(string file)
+        {
+            if (string.IsNullOrEmpty(file) || !File.Exists(file))
+            {
+                return;
+            }
+            using (SoundPlayer player = new SoundPlayer(file))
+            {
+                player.Play();
+            }
+        }
+    }
+}
