@@ -10,7 +10,6 @@ using System.ComponentModel;
 using SELREREX.Utility.Common;
 using System.IO.Compression;
 using System.Windows.Interop;
-using SELREREX.Utility.Common.Model;
 
 namespace SELREREX.Updater
 {

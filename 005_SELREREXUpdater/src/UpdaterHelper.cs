@@ -112,7 +112,8 @@ namespace SELREREX.Updater
         {
             UpdateInfo updateInfo = new UpdateInfo();
 
-            Assembly assembly = Assembly.GetEntryAssembly();
+            // No entry assembly in a hosted AppDomain (a test runner); the caller is the program then.
+            Assembly assembly = Assembly.GetEntryAssembly() ?? Assembly.GetCallingAssembly();
             
             AssemblyCompanyAttribute companyAttribute = (AssemblyCompanyAttribute)GetAttribute(assembly, typeof(AssemblyCompanyAttribute));
             AssemblyTitleAttribute titleAttribute = (AssemblyTitleAttribute)GetAttribute(assembly, typeof(AssemblyTitleAttribute));
@@ -123,7 +124,7 @@ namespace SELREREX.Updater
             updateInfo.RegistryLocation = !string.IsNullOrEmpty(company) ? string.Format(@"Software\{0}\{1}\Updater", company, updateInfo.AppName) : string.Format(@"Software\{0}\Updater", updateInfo.AppName);
             updateInfo.InstalledVersion = GetInstalledVersion(assembly);
             updateInfo.DownloadURL = appCastURL;
-            updateInfo.ChangeLogURL = @"http://updates.example/releasenotes.htm";
+            updateInfo.ChangeLogURL = System.Configuration.ConfigurationManager.AppSettings["UpdateChangeLogUrl"];
             updateInfo.AppTitle = "综合交易平台";
 
 

@@ -25,7 +25,7 @@ namespace SELREREX.TradePeak.Common
         public static void CheckVersionUpdate(bool isPrompt = false)
         {
             //获取公共的IP
-            SysGlobals.PublicIP = ClientUtils.GetPublicIP("http://www.ipservice.example/ip/supertool.html");
+            SysGlobals.PublicIP = ClientUtils.GetPublicIP(System.Configuration.ConfigurationManager.AppSettings["PublicIpUrl"]);
 
             SELREREX.Updater.UpdateInfo serverUpdateInfo = null;
             if (CheckVersionUpdate(out serverUpdateInfo))

@@ -14,16 +14,17 @@ namespace SELREREX.Utility.Common
         /// </summary>
         private const string StatusToken = "StatusInfo";
 
+        /// <summary>
+        /// Sends a notice to whoever registered for IndicatorInfo without a token (the App).
+        /// </summary>
         public static void ShowMessage(string message)
         {
             Messenger.Default.Send(new IndicatorInfo { Title = "提示", StatusInfo = message, StatusType = IndicatorStatus.ShowMessage });
         }
 
-        public static void ShowStatus(IndicatorInfo info)
-        {
-            Messenger.Default.Send(info, StatusToken);
-        }
-
+        /// <summary>
+        /// Registers for the busy-status messages only; notices do not reach this action.
+        /// </summary>
         public static void RegisterStatusInfo<T>(object recipient, Action<T> action)
         {
             Messenger.Default.Register<T>(recipient, StatusToken, action);

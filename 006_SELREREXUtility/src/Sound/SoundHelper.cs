@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
@@ -6,7 +7,9 @@ using System.Media;
 namespace SELREREX.Utility.Sound
 {
     /// <summary>
-    /// Plays the wav file of a sound. A sound plays when it is in SoundList and its file exists.
+    /// Plays the wav file of a sound. A sound plays when it is in SoundList with a Path (a sound
+    /// without one is switched off) and the file exists; a relative path is taken from the
+    /// program's folder.
     /// </summary>
     public static class SoundHelper
     {
@@ -28,7 +31,15 @@ namespace SELREREX.Utility.Sound
 
         public static void PlaySoundByFile(string file)
         {
-            if (string.IsNullOrEmpty(file) || !File.Exists(file))
+            if (string.IsNullOrEmpty(file))
+            {
+                return;
+            }
+            if (!Path.IsPathRooted(file))
+            {
+                file = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, file);
+            }
+            if (!File.Exists(file))
             {
                 return;
             }
