@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
+using System.Configuration;
+using ITradeServiceClr = CppBllWrapper.ITradeServiceClr;
 using System.IO;
 using System.IO.Compression;
 using System.Net;
@@ -34,6 +36,21 @@ namespace SELREREX.Tests
             {
                 Directory.Delete(_workDir, true);
             }
+        }
+
+        [Fact]
+        public void VersionCheckAsksForAnUpdateWhenTheLatestVersionIsNewerAndNotWhenTheSame()
+        {
+            // VersionHelper.CheckVersionUpdate(out): the back end answers Force and the zip's address.
+            ITradeServiceClr bll = CppBllWrapper.CServiceFactory.CreateService();
+            CppBllWrapper.UpdateInfo older, same;
+            Assert.True(bll.CheckVersion("127.0.0.1", "1.0.0.0", out older).Succcess);
+            Assert.True(bll.CheckVersion("127.0.0.1", ConfigurationManager.AppSettings["LatestVersion"], out same).Succcess);
+
+            Assert.True(older.Force);
+            Assert.Equal(ConfigurationManager.AppSettings["UpdateUrl"], older.updateUrl);
+            Assert.False(same.Force);
+            Assert.Equal("", same.updateUrl);
         }
 
         [Fact]
