@@ -20,6 +20,34 @@ namespace SELREREX.TradePeak.Entity
 		/// <summary>
 		/// 开仓追加条件
 		/// </summary>
-		OpenAddCondtion = 3
+		OpenAddCondtion = 3,
+		/// <summary>
+		/// 止损条件
+		/// </summary>
+		Stop = 4,
+		/// <summary>
+		/// 止盈条件
+		/// </summary>
+		Goal = 5,
+		/// <summary>
+		/// 自动补单条件
+		/// </summary>
+		BackToAssistant = 6,
+		/// <summary>
+		/// 自动补单附加条件
+		/// </summary>
+		BackToAddAssistant = 7,
+		/// <summary>
+		/// 触发条件
+		/// </summary>
+		BackTrigger = 8,
+		/// <summary>
+		/// 触发附加条件
+		/// </summary>
+		BackTriggerAdditional = 9,
+		// The same categories under the names 003 also uses.
+		Entry = OpenCondtion, Exit = CoverCondition,
+		OpenPriceAttribute = OpenCondtion, OpenAdditionalAttribute = OpenAddCondtion,
+		CoverPriceAttribute = CoverCondition, CoverAdditionalAttribute = CoverAddCondtion
 	};
 }

@@ -283,6 +283,72 @@ namespace SELREREX.TradePeak.Entity
         ///<summary>
         /// 开仓追加条件/到达区域
         ///</summary>
-        OpenAdd_DTQY
+        OpenAdd_DTQY,
+
+        // Condition templates of ConditionDataHelper (entry, exit, stop-loss and goal conditions on
+        // K-line, KD and MACD values).
+        // 进场条件 (Entry)
+        EntryAtStartDateTime,
+        EntryOpenLine,
+        EntryDownLine,
+        EntryPreviousCandle,
+        EntryVol,
+        EntryKdIndicatorsJ,
+        EntryKdIndicatorsD,
+        EntryKdIndicatorsK,
+        EntryCurrMacdBarValue,
+        EntryPrevMacdBarValue,
+        EntryPriceDownLine,
+        EntryPriceOpenLine,
+        EntryOpenLineSeconds,
+        EntryDownLineSeconds,
+        EntryAtDateTime,
+        EntryKdIndicatorsTurnDown,
+        EntryKdIndicatorsTurnUp,
+
+        // 出场条件 (Exit)
+        ExitVol,
+        ExitKdIndicatorsJ,
+        ExitKdIndicatorsD,
+        ExitKdIndicatorsK,
+        ExitCurrMacdBarValue,
+        ExitPrevMacdBarValue,
+        ExitPriceDownLine,
+        ExitPriceOpenLine,
+        ExitOpenLineSeconds,
+        ExitDownLineSeconds,
+        ExitAtDateTime,
+        ExitKdIndicatorsTurnDown,
+        ExitKdIndicatorsTurnUp,
+
+        // 止损条件 (StopLoss)
+        StopLossVol,
+        StopLossKdIndicatorsJ,
+        StopLossKdIndicatorsD,
+        StopLossKdIndicatorsK,
+        StopLossCurrMacdBarValue,
+        StopLossPrevMacdBarValue,
+        StopLossPriceDownLine,
+        StopLossPriceOpenLine,
+        StopLossOpenLineSeconds,
+        StopLossDownLineSeconds,
+        StopLossAtDateTime,
+        StopLossKdIndicatorsTurnDown,
+        StopLossKdIndicatorsTurnUp,
+
+        // 止盈条件 (Goal)
+        GoalVol,
+        GoalKdIndicatorsJ,
+        GoalKdIndicatorsD,
+        GoalKdIndicatorsK,
+        GoalCurrMacdBarValue,
+        GoalPrevMacdBarValue,
+        GoalPriceDownLine,
+        GoalPriceOpenLine,
+        GoalOpenLineSeconds,
+        GoalDownLineSeconds,
+        GoalAtDateTime,
+        GoalKdIndicatorsTurnDown,
+        GoalKdIndicatorsTurnUp
     }
 }

@@ -15,6 +15,9 @@ namespace SELREREX.TradePeak
         [STAThread]
         public static void Main(string[] args)
         {
+            // The config folders of App.config are relative, so they are taken under the
+            // program's folder however it was started (for example again by the updater, from %TEMP%).
+            Environment.CurrentDirectory = AppDomain.CurrentDomain.BaseDirectory;
             SingleInstanceApplicationWrapper wrapper = new SingleInstanceApplicationWrapper();
             wrapper.Run(args);
         }

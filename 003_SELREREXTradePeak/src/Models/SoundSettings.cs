@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Xml.Serialization;
 using SELREREX.TradePeak.Common;
 using SELREREX.TradePeak.Controls;
 using SELREREX.Utility.Sound;
@@ -19,6 +20,7 @@ namespace SELREREX.TradePeak.Models
         /// The tree is rebuilt from the list on every read, so changes to the list show up the next
         /// time it is read. Each read returns a new tree.
         /// </summary>
+        [XmlIgnore]
         public TbTreeNode<SoundItem> SoundTree { get { return TreeHelper.BuildSoundItemTree(this.soundList); } }
 
         private List<SoundItem> soundList = new List<SoundItem>();

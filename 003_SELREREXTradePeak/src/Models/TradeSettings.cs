@@ -15,6 +15,8 @@ namespace SELREREX.TradePeak.Models
             this.IsPopProxyCfm = true;
             //是否弹割仓资金提示
             this.IsPopFireCfm = true;
+            //下单确认对话框
+            this.IsShowConfirmOrder = true;
             // Both opening and closing orders default to the opponent price with no adjustment.
             placeOrderSettings.PlaceOrderPriceType = PlaceOrderPriceType.OpponentPrice;
             placeOrderSettings.Offset = 0;
@@ -41,6 +43,30 @@ namespace SELREREX.TradePeak.Models
         {
             get;
             set;
+        }
+
+        //下单确认对话框
+        public bool IsShowConfirmOrder
+        {
+            get;
+            set;
+        }
+
+        /// <summary>
+        /// 键盘下单设置
+        /// </summary>
+        private KeyBoardSettings keyBoardSettings = new KeyBoardSettings();
+
+        public KeyBoardSettings KeyBoardSettings
+        {
+            get
+            {
+                return keyBoardSettings;
+            }
+            set
+            {
+                keyBoardSettings = value;
+            }
         }
 
         /// <summary>

@@ -16,24 +16,17 @@ using SELREREX.TradePeak.Views.Account;
 using SELREREX.TradePeak.Views.Common;
 using SELREREX.TradePeak.Views.Futures;
 using SELREREX.TradePeak.Views.Settings;
-using SELREREX.TradePeak.Views.Modules;
 using SELREREX.Utility.Common;
 using SELREREX.Utility.Log;
 using SELREREX.TradePeak.ViewModels;
 using SELREREX.TradePeak.ViewModels.Futures;
 using Button = System.Windows.Controls.Button;
 using UserControl = System.Windows.Controls.UserControl;
-using Utils = SELREREX.TradePeak.Common.Utils;
-using ContractMark = SELREREX.Utility.Tradepeak.ContractMark;
 using System.Windows.Interop;
-using SELREREX.TradePeak.Service.Futures.UDP;
 using System.Threading.Tasks;
 using System.IO;
 using System.ComponentModel;
-using SELREREX.TradePeak.Views.Modules.Futures;
-using SELREREX.TradePeak.Common.Helpers;
 using System.Windows.Threading;
-using SELREREX.TradePeak.ViewModels.AlgorithmicTrading.VWAP;
 using SELREREX.Utility;
 using Microsoft.VisualBasic.Devices;
 using SELREREX.Utility.Controls;
@@ -41,9 +34,7 @@ using System.Drawing;
 
 namespace SELREREX.TradePeak.Views
 {
-    using Utility.Tradepeak;
     using Common;
-    using ViewModels.Futures.Options;
 
     /// <summary>
     /// Interaction logic for TradePeak.xaml

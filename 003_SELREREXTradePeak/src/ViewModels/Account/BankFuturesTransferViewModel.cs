@@ -6,7 +6,6 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Text;
 using System.Windows;
-using SELREREX.TradePeak.CallbackMessages;
 using SELREREX.TradePeak.Common;
 using SELREREX.TradePeak.Entity;
 using SELREREX.TradePeak.Models;

@@ -1,7 +1,5 @@
-using CppBllWrapper.TradeBiz;
 using GalaSoft.MvvmLight.CommandWpf;
 using System;
-using SELREREX.TradePeak.CallbackMessages;
 using SELREREX.TradePeak.Common;
 using SELREREX.TradePeak.Entity;
 using SELREREX.TradePeak.Service.Futures;

@@ -12,7 +12,6 @@ namespace SELREREX.TradePeak.ViewModels.Common
     using SELREREX.TradePeak.Common;
     using SELREREX.TradePeak.Entity;
     using SELREREX.TradePeak.Service.Futures;
-    using SELREREX.TradePeak.UIServices;
     using SELREREX.Utility.Common;
 
     /// <summary>

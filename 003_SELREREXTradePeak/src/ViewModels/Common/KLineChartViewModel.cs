@@ -352,7 +352,7 @@ namespace SELREREX.TradePeak.ViewModels.Common
                 Messenger.Default.Unregister<KeyboardMessage>(this, MessageIDs.KeyBoardSprite);
                 UnSubscribeKLine(CurCodeID, TimeType);   // 取消上一合约K线订阅
             }
-            catch (Exception ex) { Log.Logger.Error(ex.ToString()); }
+            catch (Exception ex) { Utility.Log.Logger.Error(ex.ToString()); }
         }
 
         /// <summary>
@@ -420,7 +420,7 @@ namespace SELREREX.TradePeak.ViewModels.Common
             }
             catch (Exception ex) 
             {
-                Log.Logger.Error(ex.ToString());
+                Utility.Log.Logger.Error(ex.ToString());
             }
         }
 

@@ -6,7 +6,6 @@ using CppBllWrapper;
 using GalaSoft.MvvmLight.Command;
 using Microsoft.Win32;
 using SELREREX.TradePeak.Entity;
-using SELREREX.TradePeak.Managements;
 using SELREREX.TradePeak.Models;
 using SELREREX.Utility.Common;
 using SELREREX.Utility.Log;

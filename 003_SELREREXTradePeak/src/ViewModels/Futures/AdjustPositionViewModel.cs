@@ -829,7 +829,7 @@ namespace SELREREX.TradePeak.ViewModels.Futures
             // shown.
             foreach (TradeAccountEntity tradeAccountEntity in selectedTradeAccList)
             {
-                TradeAccount tradeAccount = tradeAccountEntity.TradeAccount;
+                TradeAccountID tradeAccount = tradeAccountEntity.TradeAccount;
                 if (psEntity.PositionSizeInfo.tradeAcc.Equals(tradeAccount))
                 {
                     userNameIsMatch = true;

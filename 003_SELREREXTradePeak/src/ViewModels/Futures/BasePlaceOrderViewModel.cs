@@ -1,5 +1,6 @@
 using CppBllWrapper;
 using CppBllWrapper.FutureBiz;
+using FutureBiz = CppBllWrapper.FutureBiz;
 using GalaSoft.MvvmLight.Command;
 using System;
 using System.Collections.Generic;

@@ -8,7 +8,7 @@ using System.ComponentModel;
 using System.Linq;
 using System.Windows;
 using System.Windows.Data;
-using SELREREX.TradePeak.Common.SysGlobals;
+using static SELREREX.TradePeak.Common.SysGlobals;
 using SELREREX.TradePeak.Entity;
 using SELREREX.TradePeak.Models;
 using SELREREX.TradePeak.Service;

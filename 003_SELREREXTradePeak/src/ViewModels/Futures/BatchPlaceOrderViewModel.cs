@@ -1,9 +1,6 @@
 using CppBllWrapper;
-using SELREREX.Utility.Text;
 
-using SELREREX.Utility.Extensions;
 using SELREREX.TradePeak.Entity;
-using SELREREX.TradePeak.Model;
 using SELREREX.TradePeak.Common;
 using GalaSoft.MvvmLight.CommandWpf;
 

@@ -1,5 +1,4 @@
 using System.Collections.ObjectModel;
-using SELREREX.Utility.Extensions;
 using GalaSoft.MvvmLight.CommandWpf;
 using SELREREX.TradePeak.Entity;
 using SELREREX.TradePeak.Common;

@@ -4,7 +4,6 @@ using System.Collections.ObjectModel;
 
 using CppBllWrapper;
 using SELREREX.Utility.Common;
-using SELREREX.Utility.Extensions;
 using SELREREX.TradePeak.Entity;
 using SELREREX.TradePeak.Common;
 using GalaSoft.MvvmLight.CommandWpf;

@@ -27,7 +27,6 @@ using SELREREX.TradePeak.Service;
 using SELREREX.TradePeak.Service.Futures;
 using SELREREX.TradePeak.Views.Futures;
 using SELREREX.TradePeak.Common;
-using SELREREX.TradePeak.Operations.MarketData;
 
 
 #endregion using

@@ -10,15 +10,12 @@ using GalaSoft.MvvmLight.Command;
 using GalaSoft.MvvmLight.Messaging;
 using GalaSoft.MvvmLight.Threading;
 using SELREREX.TradePeak.Common;
-using SELREREX.TradePeak.Common.Tlo;
 using SELREREX.TradePeak.Converter;
 using SELREREX.TradePeak.Entity;
 using SELREREX.TradePeak.Models;
 using SELREREX.TradePeak.Service;
 using SELREREX.TradePeak.Service.Futures;
-using SELREREX.TradePeak.ViewModels.SetUp;
 using SELREREX.Utility.Common;
-using SELREREX.Utility.UtilityClass;
 namespace SELREREX.TradePeak.ViewModels.Futures
 {
     /// <summary>

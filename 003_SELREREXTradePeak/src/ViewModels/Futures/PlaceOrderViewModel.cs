@@ -3,7 +3,6 @@ using CppBllWrapper.FutureBiz;
 using GalaSoft.MvvmLight.Command;
 using GalaSoft.MvvmLight.Messaging;
 using SELREREX.TradePeak.Common;
-using SELREREX.TradePeak.Common.Tlo;
 using SELREREX.TradePeak.Entity;
 using SELREREX.TradePeak.Models;
 using SELREREX.TradePeak.Service.Futures;

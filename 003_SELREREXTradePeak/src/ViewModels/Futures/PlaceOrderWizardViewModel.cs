@@ -354,7 +354,7 @@ namespace SELREREX.TradePeak.ViewModels.Futures
 			set
 			{
 				usePercentOffset = value;
-				RaisePropertyChanged(() => UsePercentOffset);
+				RaisePropertyChanged("UsePercentOffset");
 			}
 		}
 
@@ -364,7 +364,7 @@ namespace SELREREX.TradePeak.ViewModels.Futures
 			set
 			{
 				offset = value; 
-				RaisePropertyChanged(() => Offset);
+				RaisePropertyChanged("Offset");
 			}
 		}
 	}

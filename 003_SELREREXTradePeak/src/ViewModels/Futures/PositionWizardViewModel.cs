@@ -6,7 +6,6 @@ using CppBllWrapper.FutureBiz;
 using GalaSoft.MvvmLight.Command;
 using GalaSoft.MvvmLight.Messaging;
 using SELREREX.TradePeak.Entity;
-using SELREREX.TradePeak.Messages;
 using SELREREX.TradePeak.Models;
 using SELREREX.TradePeak.Service.Futures;
 using SELREREX.Utility.Common;

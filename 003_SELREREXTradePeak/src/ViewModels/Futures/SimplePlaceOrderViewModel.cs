@@ -6,7 +6,6 @@ using CppBllWrapper;
 using CppBllWrapper.FutureBiz;
 using GalaSoft.MvvmLight.Command;
 using SELREREX.TradePeak.Entity;
-using SELREREX.TradePeak.Rel;
 using SELREREX.TradePeak.Service.Futures;
 using SELREREX.TradePeak.Service;
 using SELREREX.TradePeak.Models;

@@ -8,7 +8,6 @@ using CppBllWrapper;
 using GalaSoft.MvvmLight.Command;
 using SELREREX.TradePeak.Entity;
 using SELREREX.TradePeak.Models;
-using SELREREX.TradePeak.Rel;
 using SELREREX.TradePeak.Service.Futures;
 using SELREREX.TradePeak.Service;
 

@@ -13,8 +13,6 @@ using SELREREX.TradePeak.Entity;
 using SELREREX.TradePeak.Models;
 using SELREREX.Utility;
 using SELREREX.Utility.Common;
-using SELREREX.Utility.WpfControls;
-using SELREREX.Utility.WpfControls.Common;
 
 namespace SELREREX.TradePeak.ViewModels.Futures
 {

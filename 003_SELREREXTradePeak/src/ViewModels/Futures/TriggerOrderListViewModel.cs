@@ -5,7 +5,7 @@ using System.Windows;
 using GalaSoft.MvvmLight.Command;
 using GalaSoft.MvvmLight.Messaging;
 using SELREREX.TradePeak.Entity;
-using SELREREX.TradePeak.Helper;
+using CppBllWrapper;
 using SELREREX.TradePeak.Models;
 using SELREREX.TradePeak.Service;
 using SELREREX.TradePeak.Service.Futures;

@@ -1,7 +1,6 @@
 using GalaSoft.MvvmLight.Messaging;
 using SELREREX.TradePeak.Common;
 using SELREREX.TradePeak.Entity;
-using SELREREX.TradePeak.Helper;
 using SELREREX.TradePeak.Models;
 using SELREREX.TradePeak.Service.Futures;
 using SELREREX.Utility;

@@ -224,7 +224,7 @@ namespace SELREREX.TradePeak.ViewModels.Settings
                     {
                         // Import and export failures are only logged; the user gets no message and
                         // the rows stay as they were.
-                        Log.Logger.Error(ex.Message);
+                        Utility.Log.Logger.Error(ex.Message);
                     }
                 }
             }

@@ -6,6 +6,7 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
 using System.Windows;
+using SELREREX.TradePeak.Common;
 using SELREREX.TradePeak.Entity;
 using SELREREX.TradePeak.Models;
 using SELREREX.TradePeak.Service;

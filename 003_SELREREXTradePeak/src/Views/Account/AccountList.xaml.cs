@@ -8,10 +8,8 @@ using SELREREX.TradePeak.Controls;
 using SELREREX.TradePeak.Views.Common;
 using SELREREX.Utility.Common;
 using SELREREX.TradePeak.Common;
-using SELREREX.ComponentModel;
 using SELREREX.TradePeak.Models;
 using SELREREX.TradePeak.Views.Futures;
-using SELREREX.TradePeak.Service.Client;
 
 namespace SELREREX.TradePeak.Views.Account
 {

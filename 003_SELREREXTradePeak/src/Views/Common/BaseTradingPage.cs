@@ -19,7 +19,7 @@ namespace SELREREX.TradePeak.Views.Common
     /// </summary>
     public abstract class BaseTradingPage : UserControlCustomPage
     {
-        private DocumentPane dpExchQuotes;
+        protected DocumentPane dpExchQuotes;
 
         /// <summary>
         /// 是否加载交易所行情

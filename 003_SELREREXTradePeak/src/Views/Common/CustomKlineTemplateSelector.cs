@@ -1,6 +1,5 @@
 using Abt.Controls.SciChart;
 using System.Windows;
-using SELREREX.TradePeak.Emun;
 using SELREREX.TradePeak.Entity;
 
 namespace SELREREX.TradePeak.Views.Common

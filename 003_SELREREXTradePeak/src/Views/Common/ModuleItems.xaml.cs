@@ -43,7 +43,7 @@ namespace SELREREX.TradePeak.Views.Common
 
             // Decided before the dialog can rename the item, so a custom page still skips the
             // module Loaded event below.
-            bool isCustomPage = moduleItem.ModuleTitle == Resources.CustomPage;
+            bool isCustomPage = moduleItem.ModuleTitle == Properties.Resources.CustomPage;
 
             if (type == typeof(CustomPage))
             {

@@ -6,7 +6,6 @@ using SELREREX.TradePeak.ViewModels.Common;
 using SELREREX.TradePeak.ViewModels;
 using SELREREX.TradePeak.Controls;
 using SELREREX.TradePeak.Common;
-using SELREREX.TradePeak.Service.Client;
 using SELREREX.TradePeak.Models;
 using SELREREX.Utility.Common;
 using SELREREX.TradePeak.Properties;
@@ -84,7 +83,7 @@ namespace SELREREX.TradePeak.Views.Common
                         ResizeMode = System.Windows.ResizeMode.NoResize,
                         ShowMaximizeButton = false,
                         ShowMinimizeButton = false,
-                        Title = Resources.SystemPrompt,
+                        Title = Properties.Resources.SystemPrompt,
                         Message = string.Format("{0}",outParameter),
                     };
                     break;

@@ -128,15 +128,16 @@ namespace SELREREX.TradePeak.Views.Futures
         };
 
         /// <summary>
-        /// Items must be ConditionDataEntity, or this throws NullReferenceException; an ID with no
-        /// entry throws KeyNotFoundException. A null style falls back to the default ListBoxItem
+        /// Items must be ConditionDataEntity, or this throws NullReferenceException. An ID with no
+        /// entry (the Entry/Exit/StopLoss/Goal conditions) gets the theme's plain condition row
         /// style.
         /// </summary>
         public override Style SelectStyle(object item, DependencyObject container)
         {
             ConditionDataEntity data = item as ConditionDataEntity;
             ItemsControl.ItemsControlFromItemContainer(container);
-            return conditionStyles[data.ConditionId];
+            Style style;
+            return conditionStyles.TryGetValue(data.ConditionId, out style) ? style : (Style)Application.Current.TryFindResource("ConditionListBoxItemStyle");
         }
     }
 }

@@ -3,7 +3,6 @@ using CppBllWrapper;
 using GalaSoft.MvvmLight.Messaging;
 using SELREREX.TradePeak.Common;
 using SELREREX.TradePeak.Models;
-using SELREREX.TradePeak.Services;
 using SELREREX.TradePeak.ViewModels;
 using SELREREX.TradePeak.ViewModels.Futures;
 using SELREREX.TradePeak.Views.Common;

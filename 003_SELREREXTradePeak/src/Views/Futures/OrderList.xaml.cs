@@ -19,7 +19,6 @@ using SELREREX.TradePeak.Views;
 using SELREREX.TradePeak.Views.Common;
 using SELREREX.Utility;
 using SELREREX.Utility.Common;
-using TradePeak.Common.UcSetting;
 using Binding = System.Windows.Data.Binding;
 using Button = System.Windows.Controls.Button;
 using ComboBox = System.Windows.Controls.ComboBox;
@@ -28,7 +27,6 @@ using ListBox = System.Windows.Controls.ListBox;
 using MenuItem = System.Windows.Controls.MenuItem;
 using TextBox = System.Windows.Controls.TextBox;
 using UserControl = System.Windows.Controls.UserControl;
-using SELREREX.TradePeak.Views.Futures.TradeDialog;
 using SELREREX.TradePeak.Views.Futures;
 
 

@@ -5,18 +5,13 @@ using System.Windows.Controls;
 using AvalonDock;
 using GalaSoft.MvvmLight.Messaging;
 using SELREREX.TradePeak.Common;
-using SELREREX.TradePeak.Common.Constants;
 using SELREREX.TradePeak.Controls;
-using SELREREX.TradePeak.Platform;
 using SELREREX.TradePeak.ViewModels;
 using SELREREX.TradePeak.ViewModels.Futures;
 using SELREREX.TradePeak.Views.Common;
 using SELREREX.Utility;
 using System.Windows.Interactivity;
 using SELREREX.TradePeak.Views.Settings;
-using SELREREX.TradePeak.Common.QuotationTools;
-using SELREREX.TradePeak.Common.Constants.Quotation;
-using SELREREX.TradePeak.Controls.Helpers;
 
 namespace SELREREX.TradePeak.Views.Futures
 {

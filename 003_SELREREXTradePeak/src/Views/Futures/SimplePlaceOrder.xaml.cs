@@ -13,7 +13,7 @@ namespace SELREREX.TradePeak.Views.Futures
     /// <summary>
     /// SimplePlaceOrder.xaml 的交互逻辑
     /// </summary>
-    public partial class SimplePlaceOrder : BaseUserControl
+    public partial class SimplePlaceOrder : BaseUserControl, IWindowView
     {
         /// <summary>
         /// Keeps the last confirmation dialog so HideWindows can close it. Reopening replaces the

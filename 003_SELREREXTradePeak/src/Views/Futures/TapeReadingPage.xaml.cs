@@ -5,7 +5,6 @@ using AvalonDock;
 using CppBllWrapper;
 using SELREREX.TradePeak.Common;
 using SELREREX.TradePeak.Models;
-using SELREREX.TradePeak.Services;
 using SELREREX.TradePeak.ViewModels;
 using SELREREX.TradePeak.ViewModels.Futures;
 using SELREREX.TradePeak.Views.Common;

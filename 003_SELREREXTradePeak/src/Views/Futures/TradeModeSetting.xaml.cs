@@ -9,7 +9,6 @@ using SELREREX.TradePeak.Views.Common;
 using SELREREX.TradePeak.ViewModels.Futures;
 using SELREREX.Utility.Common;
 using SELREREX.Utility.Controls;
-using SELREREX.TradePeak.Interface;
 using Button = System.Windows.Controls.Button;
 using SELREREX.Utility;
 

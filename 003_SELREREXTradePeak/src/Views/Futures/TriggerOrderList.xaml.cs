@@ -5,6 +5,7 @@ using System.Windows.Input;
 using SELREREX.TradePeak.Common;
 using SELREREX.TradePeak.ViewModels;
 using SELREREX.TradePeak.ViewModels.Futures;
+using SELREREX.TradePeak.Views.Common;
 using SELREREX.Utility.Common;
 
 namespace SELREREX.TradePeak.Views.Futures

@@ -1,6 +1,5 @@
 using System.Windows.Controls;
 using System.Windows;
-using Tb.ControlExt.Infrastructure;
 using SELREREX.TradePeak.Models;
 
 namespace SELREREX.TradePeak.Views.Settings
