@@ -36,7 +36,17 @@ namespace AvalonDock
         {
             TextBlock title = new TextBlock();
             title.SetBinding(TextBlock.TextProperty, new Binding("Title") { Source = content });
-            return title;
+            DockableContent dockable = content as DockableContent;
+            if (dockable == null)
+                return title;
+
+            // A dockable content's CustomContent (its group panel, zoom button...) stands beside the title.
+            StackPanel header = new StackPanel() { Orientation = Orientation.Horizontal };
+            header.Children.Add(title);
+            ContentPresenter custom = new ContentPresenter() { Margin = new Thickness(4, 0, 0, 0) };
+            custom.SetBinding(ContentPresenter.ContentProperty, new Binding("CustomContent") { Source = dockable });
+            header.Children.Add(custom);
+            return header;
         }
 
         /// <summary>
