@@ -78,6 +78,30 @@ namespace SELREREX.Tests
         }
 
         [Fact]
+        public void SavedPagesKeepTheirModulesAndParameters()
+        {
+            // What SaveLayout writes to SysLayout.XML and InitDockPage reads back.
+            string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".xml");
+            PageDockAttr page = new PageDockAttr { PageClassName = "SELREREX.TradePeak.Views.Futures.StandardTradingPage", PageTitle = "多账户下单" };
+            page.ModuleItems.Add(new ModuleItem { ModuleClass = "SELREREX.TradePeak.Views.Futures.FuturesQuotes", Parameters = new object[] { ExchangePlace.CFFEX, null, "" } });
+            page.ModuleItems.Add(new ModuleItem { ModuleClass = "SELREREX.TradePeak.Views.Common.KlineShareUc", Parameters = new object[] { new CodeID("IF1509", ExchangePlace.CFFEX), false } });
+            try
+            {
+                Serializer.XmlSerializerToFile(new List<PageDockAttr> { page }, file);
+                PageDockAttr loaded = Serializer.XmlDeserializerFromFile<List<PageDockAttr>>(file).Single();
+
+                Assert.Equal(page.PageClassName, loaded.PageClassName);
+                Assert.Equal(new object[] { ExchangePlace.CFFEX, null, "" }, loaded.ModuleItems[0].Parameters);
+                Assert.Equal(new CodeID("IF1509", ExchangePlace.CFFEX), loaded.ModuleItems[1].Parameters[0]);
+                Assert.Equal(false, loaded.ModuleItems[1].Parameters[1]);
+            }
+            finally
+            {
+                File.Delete(file);
+            }
+        }
+
+        [Fact]
         public void EachConditionCategoryHasItsTemplates()
         {
             List<ConditionDataEntity> all = ConditionDataHelper.GetAllConditionDataEntity();

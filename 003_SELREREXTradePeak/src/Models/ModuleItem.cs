@@ -5,9 +5,12 @@ using System.Xml.Serialization;
 namespace SELREREX.TradePeak.Models
 {
     /// <summary>
-    /// Lets XmlSerializer handle CodeID values stored in the object[] Parameters.
+    /// Lets XmlSerializer handle the CodeID, exchange and category values stored in the object[]
+    /// Parameters.
     /// </summary>
     [XmlInclude(typeof(CppBllWrapper.CodeID))]
+    [XmlInclude(typeof(CppBllWrapper.ExchangePlace))]
+    [XmlInclude(typeof(SELREREX.TradePeak.Entity.CategoryEntity))]
     public class ModuleItem :ICloneable
     {
         public ModuleItem()

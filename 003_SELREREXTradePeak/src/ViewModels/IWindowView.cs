@@ -23,7 +23,6 @@ namespace SELREREX.TradePeak.ViewModels
         AddCustomQuotes,
         AddTradeUser,
         AdjustPosition,
-        BankFForm,
         BankFuturesTransfer,
         CancelAllOrder,
         ChangeTradePwd,
@@ -47,12 +46,7 @@ namespace SELREREX.TradePeak.ViewModels
         SaveSort,
         SelectFile,
         Settings,
-        ShowModelTradingForm,
-        ShowOrderListForm,
-        ShowPositionForm,
         ShowPositionWizzard,
-        ShowTradeListForm,
-        ShowTriggerOrderForm,
         TimeSharingChart,
         TopItem,
         TradeCancleSettings,
@@ -60,6 +54,13 @@ namespace SELREREX.TradePeak.ViewModels
         TradeLogin,
         TriggerOrderList,
         TriggerPlaceOrderPrompt,
-        UserRegister
+        UserRegister,
+        // The account list's names for the windows it opens.
+        BankFForm = BankFuturesTransfer,
+        ShowPositionForm = PositionList,
+        ShowOrderListForm = OrderList,
+        ShowTradeListForm = TradeList,
+        ShowTriggerOrderForm = TriggerOrderList,
+        ShowModelTradingForm = ModelTradingList
     }
 }

@@ -261,6 +261,8 @@ namespace SELREREX.TradePeak.ViewModels.Account
             {
                 MyTradeUser = tus.DeepClone();
             }
+
+            LoadTradeChannelData();
         }
 
         private void LoadTradeChannelData()

@@ -376,6 +376,10 @@ namespace SELREREX.TradePeak.Views.Futures
                         dicWindow.Add(ViewName.TimeSharingChart, window);
                     }
                     break;
+                case ViewName.ShowPositionWizzard:
+                    // The wizard lives in the grid's context menu, which stays open here.
+                    dgPositionContextMenu.IsOpen = true;
+                    return res;
                 case ViewName.KLineChart://单开K线走势
                     // The window is shown with Show, not ShowDialog. It is neither tracked in
                     // dicWindow nor does it produce a result.
