@@ -88,6 +88,7 @@ namespace SELREREX.TradePeak
             {
                 ss.SoundList = SoundHelper.SoundList;
             }
+            SoundHelper.SoundList = ss.SoundList;
 
         }
 

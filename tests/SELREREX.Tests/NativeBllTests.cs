@@ -26,6 +26,11 @@ namespace SELREREX.Tests
         static NativeBllTests()
         {
             Market.ReplayInterval = 0;
+            // DataCenter creates each store on first use without a lock; make them here, before any
+            // callback thread can race the tests to it.
+            DataCenter dc = DM.DataCenter;
+            new object[] { dc.TradeAccountData, dc.CapitalData, dc.PsData, dc.OrderData, dc.TradeData, dc.ContractPropertyData, dc.BankInfoData,
+                dc.MarketDataDeepLevelData, dc.ConditionOrderData, dc.MonitorItemData, dc.TradeUserData, dc.ModelTradeData }.ToList();
             Messenger.Default.Register<IndicatorInfo>(messages, OnMessage);
         }
 
@@ -334,13 +339,14 @@ namespace SELREREX.Tests
 
             DM.ChuringTool.PlaceOrder(new List<PlaceOrder>() { Po(acc, new CodeID("sc2510", ExchangePlace.INE), Direct.Buy, PositionType.Open, OrderPriceType.AnyPrice, 0, 1) }, stops);
             Assert.True(WaitFor(() => Snap(DM.DataCenter.MonitorItemData.MonitorItemList).Any(m => m.MonitorItem.order.tradeAcc.Equals(acc))));
+            Assert.True(WaitFor(() => Position(acc, "sc2510") != null));
             for (int i = 0; i < 45 && Position(acc, "sc2510") != null; i++)
             {
                 Step("sc2510");
             }
 
             Assert.True(WaitFor(() => Position(acc, "sc2510") == null));
-            Assert.Contains(Snap(DM.DataCenter.MonitorItemData.MonitorItemList), m => m.MonitorItem.order.tradeAcc.Equals(acc) && m.MonitorItem.finished);
+            Assert.True(WaitFor(() => Snap(DM.DataCenter.MonitorItemData.MonitorItemList).Any(m => m.MonitorItem.order.tradeAcc.Equals(acc) && m.MonitorItem.finished)));
         }
 
         [Fact]
@@ -356,13 +362,14 @@ namespace SELREREX.Tests
             Assert.True(DM.ModelTradingClr.PlaceTriggerOrderWithCoverStrategyBatch(new List<PlaceOrder>() { po }, new List<ConditionData>() { now }, null,
                 new List<ConditionData>() { twoTicks(ConditionType.PointRising), twoTicks(ConditionType.PointFalling) }, null).Succcess);
             Assert.True(WaitFor(() => Snap(DM.DataCenter.ModelTradeData.ModelTradingDataEntityList).Any(s => s.ModelTradingData.code == "SR509" && s.ModelTradingData.status == ModelTradingStatus.kModelTradingTracking)));
+            Assert.True(WaitFor(() => Position(acc, "SR509") != null));
             for (int i = 0; i < 45 && Position(acc, "SR509") != null; i++)
             {
                 Step("SR509");
             }
 
             Assert.True(WaitFor(() => Snap(DM.DataCenter.ModelTradeData.ModelTradingDataEntityList).Any(s => s.ModelTradingData.code == "SR509" && s.ModelTradingData.status == ModelTradingStatus.Stopped)));
-            Assert.Null(Position(acc, "SR509"));
+            Assert.True(WaitFor(() => Position(acc, "SR509") == null));
         }
 
         [Fact]

@@ -30,8 +30,9 @@ namespace SELREREX.TradePeak.Common
             SELREREX.Updater.UpdateInfo serverUpdateInfo = null;
             if (CheckVersionUpdate(out serverUpdateInfo))
             {
-                // With isPrompt false the update starts without asking.
-                if (!isPrompt || MessageBox.Show(Application.Current.MainWindow, "有新的版本可升级，是否立即升级？", "系统提示", MessageBoxButton.YesNo) == MessageBoxResult.Yes)
+                // With isPrompt false the update starts without asking. The callers run this on a
+                // pool thread, so the question is asked on the UI thread.
+                if (!isPrompt || Application.Current.Dispatcher.Invoke(() => MessageBox.Show(Application.Current.MainWindow, "有新的版本可升级，是否立即升级？", "系统提示", MessageBoxButton.YesNo)) == MessageBoxResult.Yes)
                 {
                     //启动升级程序
                     StartUpdate(serverUpdateInfo);

@@ -397,6 +397,8 @@ namespace SELREREX.TradePeak.ViewModels.Account
                 AddLoginedTradeUserList(currentUser);
 
                 OnClosingRequest(new DialogEventArgs(true));
+
+                CommonHelper.LoadCustomQuote();
             }
             else
             {

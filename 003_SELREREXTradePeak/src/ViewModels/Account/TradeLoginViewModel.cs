@@ -355,6 +355,7 @@ namespace SELREREX.TradePeak.ViewModels.Account
             TradeChannelEntity tce = new TradeChannelEntity();
             tce.TradeChannel.borker = string.Empty;//全部经纪商
             TradeChannelList.Insert(0, tce);
+            CurrentTradeChannel = CurrentTradeChannel ?? tce;
             LoadTradeuserList(CurrentTradeChannel);
         }
 

@@ -328,6 +328,7 @@ namespace SELREREX.TradePeak.ViewModels.Futures
             Messenger.Default.Register<KeyboardMessage>(this, MessageIDs.KeyBoardSprite, ReceiveKeyboardMessage);
             #endregion 註冊Message
             InitLoadMenus(exch);
+            InitLoadMenusForTest();
             InitCustomQuoteList(this.customQuoteID);
             InitLoadData(exch, SelectedCategory);
         }

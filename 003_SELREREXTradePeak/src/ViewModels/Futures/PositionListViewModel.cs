@@ -932,7 +932,7 @@ namespace SELREREX.TradePeak.ViewModels.Futures
             if (pse == null)
                 return;
 
-            view.ShowWindows(ViewName.CoverPosition, data: pse);
+            view.ShowWindows(ViewName.CoverPosition, null, pse);
         }
 
         /// <summary>
@@ -1057,7 +1057,7 @@ namespace SELREREX.TradePeak.ViewModels.Futures
                 }
             }
 
-            view.ShowWindows(ViewName.PositionCalculator, data: codeIDs);
+            view.ShowWindows(ViewName.PositionCalculator, null, codeIDs);
         }
 
         private void ShowKLineChartExecute()
@@ -1097,7 +1097,7 @@ namespace SELREREX.TradePeak.ViewModels.Futures
                 }
             }
 
-            view.ShowWindows(ViewName.TimeSharingChart, data: codeIDs);
+            view.ShowWindows(ViewName.TimeSharingChart, null, codeIDs);
         }
 
 

@@ -65,8 +65,8 @@ namespace SELREREX.TradePeak.Views.Common
                 object obj = Activator.CreateInstance(Type.GetType(moduleItem.ModuleClass));
                 dContent.Content = obj;
                 dContent.Title = moduleItem.ModuleTitle;
-                // ModuleImage is read as a relative URI.
-                dContent.Icon = new BitmapImage(new Uri(moduleItem.ModuleImage, UriKind.Relative));
+                // ModuleImage is a relative pack path, or the icon file the custom page dialog chose.
+                dContent.Icon = new BitmapImage(new Uri(moduleItem.ModuleImage, UriKind.RelativeOrAbsolute));
                 dContent.IsShowTabPopup = true;
                 if (dContent.TabPopupContent is UIElement)
                 {

@@ -32,6 +32,8 @@ namespace SELREREX.TradePeak.Views.Common
         /// </summary>
         private void RefreshCustomQuote(object obj)
         {
+            // A page without a DockingManager (AddCustomPage) has no tabs to refresh.
+            if (DockingManager == null) return;
             bool isShow = false;
             List<ManagedContent> managedContents = new List<ManagedContent>();
             DockingHelper.GetAllManagedContent(DockingManager, ref managedContents);

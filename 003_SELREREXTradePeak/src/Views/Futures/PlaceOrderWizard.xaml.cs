@@ -22,6 +22,11 @@ namespace SELREREX.TradePeak.Views.Futures
     {
         private UIElement btnQuickPo;
 
+        /// <summary>
+        /// The order confirmation that is open, closed again by HideWindows after sending.
+        /// </summary>
+        private Window confirmWindow;
+
         public PlaceOrderWizardViewModel ViewModel
         {
             get { return this.DataContext as PlaceOrderWizardViewModel; }
@@ -451,6 +456,21 @@ namespace SELREREX.TradePeak.Views.Futures
                 case ViewName.TriggerPlaceOrderPrompt:
                     this.SetupToolTip<TriggerPlaceOrderToolTip>(controlSend, outParameter);
                     break;
+                case ViewName.AccountUserDefMultiple:
+                    Window multipleWindow = ClientHelper.CreateBaseWindow(this, new SELREREX.TradePeak.Views.Settings.AccountUserDefMultiple(), 600, 460, true, false, true);
+                    multipleWindow.ResizeMode = ResizeMode.NoResize;
+                    windowResult = multipleWindow.ShowDialog();
+                    break;
+                // parameters[0], the view model, is the confirmation's DataContext; its send
+                // command sends the checked rows and closes the window through HideWindows.
+                case ViewName.ConfirmPlaceOrder:
+                    confirmWindow = ClientHelper.CreateBaseWindow(this, new ConfirmPlaceOrder() { DataContext = parameters[0] }, true, false, true);
+                    windowResult = confirmWindow.ShowDialog();
+                    break;
+                case ViewName.ConfirmTriggerPlaceOrder:
+                    confirmWindow = ClientHelper.CreateBaseWindow(this, new ConfirmTriggerPlaceOrder() { DataContext = parameters[0] }, true, false, true);
+                    windowResult = confirmWindow.ShowDialog();
+                    break;
                 case ViewName.None:
                     // A None request without parameters is ignored; with parameters the trigger
                     // mode is switched off and all panels close.
@@ -481,6 +501,13 @@ namespace SELREREX.TradePeak.Views.Futures
                     // Unlike HiddenAllPanels alone, this also hides the main menu, so the wizard
                     // stays hidden until Loaded shows it again.
                     panelMenu.Visibility = Visibility.Collapsed;
+                    break;
+                case ViewName.ConfirmPlaceOrder:
+                case ViewName.ConfirmTriggerPlaceOrder:
+                    if (confirmWindow != null)
+                    {
+                        confirmWindow.Close();
+                    }
                     break;
                 default:
                     break;

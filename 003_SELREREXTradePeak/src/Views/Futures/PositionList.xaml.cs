@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
+using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
@@ -363,8 +364,8 @@ namespace SELREREX.TradePeak.Views.Futures
                     }
                     break;
                 case ViewName.TimeSharingChart:
-                    // Uses curCodeId, which must be set before this case is requested.
-                    usercontrol = new Common.TimeSharingChart(curCodeId);
+                    // Opens on the first contract of the list in parameters[0].
+                    usercontrol = new Common.TimeSharingChart(((List<CodeID>)parameters[0]).FirstOrDefault());
                     window = ClientHelper.CreateBaseWindow(this, usercontrol, true, true, true);
 
                     if (dicWindow.ContainsKey(ViewName.TimeSharingChart))

@@ -15,6 +15,11 @@ namespace SELREREX.TradePeak.Views.Futures
     {
         private ToolTip Tip;
 
+        /// <summary>
+        /// The adjust confirmation that is open, closed again by HideWindows after sending.
+        /// </summary>
+        private Window confirmWindow;
+
         public PositionWizardViewModel ViewModel
         {
             // This returns null once the DataContext is anything other than a
@@ -243,8 +248,14 @@ namespace SELREREX.TradePeak.Views.Futures
             switch (viewName)
             {
                 case ViewName.None:
-                    // Only ViewName.None hides the panels. Every other view name is ignored.
+                    // ViewName.None hides the panels.
                     HiddenAllPanels(); break;
+                case ViewName.ConfirmAdjustPosition:
+                    if (confirmWindow != null)
+                    {
+                        confirmWindow.Close();
+                    }
+                    break;
                 default:
                     break;
             }
@@ -382,8 +393,14 @@ namespace SELREREX.TradePeak.Views.Futures
 
         public bool? ShowWindows(ViewName viewName, object outParameter = null, params object[] parameters)
         {
-            // This view opens no other windows and always reports false.
-            return false;
+            // Only the adjust confirmation opens, with parameters[0], the view model, as its
+            // DataContext; any other view name reports false.
+            if (viewName != ViewName.ConfirmAdjustPosition || parameters == null || parameters.Length == 0)
+            {
+                return false;
+            }
+            confirmWindow = ClientHelper.CreateBaseWindow(this, new ConfirmAdjustPosition() { DataContext = parameters[0] }, true, false, true);
+            return confirmWindow.ShowDialog();
         }
 
         public void ZoomWindow(bool isFull)

@@ -58,6 +58,19 @@ namespace SELREREX.TradePeak.Views.Settings
                         dicWindow.Add(ViewName.ConfirmDialog, window);
                     }
                     break;
+                // parameters[0] is the ExportType: Import opens a file, Export picks where to save.
+                // The chosen path goes back in the list passed as outParameter.
+                case ViewName.SelectFile:
+                    Microsoft.Win32.FileDialog dialog = (ExportType)parameters[0] == ExportType.Import
+                        ? (Microsoft.Win32.FileDialog)new Microsoft.Win32.OpenFileDialog() : new Microsoft.Win32.SaveFileDialog();
+                    dialog.Filter = "*.csv|*.csv|所有(*.*)|*.*";
+                    dialog.DefaultExt = "csv";
+                    result = dialog.ShowDialog();
+                    if (result == true)
+                    {
+                        ((List<string>)outParameter).Add(dialog.FileName);
+                    }
+                    break;
             }
             if (window != null)
             {
