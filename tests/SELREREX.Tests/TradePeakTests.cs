@@ -32,6 +32,7 @@ namespace SELREREX.Tests
             {
                 ss.SoundList = SoundHelper.SoundList;
             }
+            SoundHelper.SoundList = ss.SoundList;
             return settings;
         }
 
