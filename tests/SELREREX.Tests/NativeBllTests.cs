@@ -93,8 +93,13 @@ namespace SELREREX.Tests
 
         static TickDeepLevel Tick(string code)
         {
-            TickDeepLevelEntity e = DM.DataCenter.MarketDataDeepLevelData.GeTickDeepLevelEntity(code);
-            return e == null ? null : e.Tick;
+            // GeTickDeepLevelEntity reads without the lock the callbacks write under, so take it here.
+            MarketDataDeepLevelData data = DM.DataCenter.MarketDataDeepLevelData;
+            lock (data.CodeDics)
+            {
+                TickDeepLevelEntity e = data.GeTickDeepLevelEntity(code);
+                return e == null ? null : e.Tick;
+            }
         }
 
         /// <summary>
