@@ -1,9 +1,12 @@
 using System.ComponentModel;
 using System.Windows;
 using System.Windows.Controls;
+using System.Windows.Controls.Primitives;
 using System.Windows.Data;
 using System.Windows.Input;
 using SELREREX.TradePeak.Controls;
+using SELREREX.TradePeak.Models;
+using SELREREX.TradePeak.ViewModels.Futures;
 using SELREREX.TradePeak.Views.Common;
 
 namespace SELREREX.TradePeak.Common
@@ -134,7 +137,7 @@ namespace SELREREX.TradePeak.Common
                 return;
             foreach (object item in menu.Items)
             {
-                SetMenuItemOpacity(item as MenuItem, opacity);
+                SetMenuItemOpacity(menu.ItemContainerGenerator.ContainerFromItem(item) as MenuItem, opacity);
             }
         }
 
@@ -145,7 +148,41 @@ namespace SELREREX.TradePeak.Common
             menuItem.Opacity = opacity;
             foreach (object item in menuItem.Items)
             {
-                SetMenuItemOpacity(item as MenuItem, opacity);
+                SetMenuItemOpacity(menuItem.ItemContainerGenerator.ContainerFromItem(item) as MenuItem, opacity);
+            }
+        }
+
+        /// <summary>
+        /// One-key orders, while BasePlaceOrderViewModel.UseOneKeyPlaceOrder is on: 1 buys at the set
+        /// price, 2 at the bid, 3 sells at the set price, 4 at the ask. Digits typed into a text box
+        /// stay there. Returns whether the key placed an order.
+        /// </summary>
+        public static bool OneKeyPlaceOrder(BasePlaceOrderViewModel viewModel, KeyEventArgs e)
+        {
+            if (viewModel == null || !viewModel.UseOneKeyPlaceOrder || e.OriginalSource is TextBoxBase)
+                return false;
+            switch (e.Key)
+            {
+                case Key.D1:
+                case Key.NumPad1:
+                    viewModel.PlaceOrderCmd.Execute("Buy");
+                    return true;
+                case Key.D2:
+                case Key.NumPad2:
+                    viewModel.SelectPlaceOrderPriceCmd.Execute(PlaceOrderPriceType.BidOnePrice.ToString());
+                    viewModel.PlaceOrderCmd.Execute("Buy");
+                    return true;
+                case Key.D3:
+                case Key.NumPad3:
+                    viewModel.PlaceOrderCmd.Execute("Sell");
+                    return true;
+                case Key.D4:
+                case Key.NumPad4:
+                    viewModel.SelectPlaceOrderPriceCmd.Execute(PlaceOrderPriceType.AskOnePrice.ToString());
+                    viewModel.PlaceOrderCmd.Execute("Sell");
+                    return true;
+                default:
+                    return false;
             }
         }
 

@@ -1,4 +1,4 @@
-namespace SELREREX.TradePeak.ViewModels
+﻿namespace SELREREX.TradePeak.ViewModels
 {
     /// <summary>
     /// The linkage groups a module can join.
@@ -19,9 +19,9 @@ namespace SELREREX.TradePeak.ViewModels
     {
         TradeAccount,
         CodeID,
-        Code,
-        ContractProperty,
-        CommodityGanged,
+        Code = CodeID,
+        ContractProperty = CodeID,
+        CommodityGanged = CodeID,
         Extra
     }
 

@@ -75,6 +75,8 @@ namespace SELREREX.TradePeak.Views.Futures
 
         void Initialize()
         {
+            // 一键下单
+            this.KeyDown += (sender, e) => { if (ClientHelper.OneKeyPlaceOrder(ViewModel, e)) e.Handled = true; };
         }
 
         /// <summary>

@@ -67,6 +67,8 @@ namespace SELREREX.TradePeak.Views.Futures
                     window.Closing += TriggerPlaceOrder_Closing;
                 }
             };
+            // 一键下单
+            this.KeyDown += (sender, e) => { if (ClientHelper.OneKeyPlaceOrder(ViewModel, e)) e.Handled = true; };
         }
 
         /// <summary>
