@@ -13,7 +13,7 @@ namespace AvalonDock
         private Size floatingWindowSize = new Size(300, 300);
 
         /// <summary>
-        /// Extra content for the pane header (held only).
+        /// Extra content that the pane shows in its header, beside the title.
         /// </summary>
         public object CustomContent
         {

@@ -34,7 +34,7 @@ namespace AvalonDock
         }
 
         /// <summary>
-        /// The content of the popup opened from the tab (held only).
+        /// The content of the popup opened from the tab while IsShowTabPopup is true.
         /// </summary>
         public object TabPopupContent
         {

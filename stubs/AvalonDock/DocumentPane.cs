@@ -71,7 +71,8 @@ namespace AvalonDock
         }
 
         /// <summary>
-        /// A document tab also has a close button while its IsCloseable is true.
+        /// A document tab also has a close button while its IsCloseable is true, and, while its
+        /// IsShowTabPopup is true, a button that opens its TabPopupContent in a popup.
         /// </summary>
         protected override object CreateHeader(ManagedContent content)
         {
@@ -82,6 +83,14 @@ namespace AvalonDock
 
             StackPanel header = new StackPanel() { Orientation = Orientation.Horizontal };
             header.Children.Add((UIElement)title);
+            ToggleButton popupButton = new ToggleButton() { Content = "▾", Padding = new Thickness(3, 0, 3, 0), Margin = new Thickness(4, 0, 0, 0) };
+            popupButton.SetBinding(VisibilityProperty, new Binding("IsShowTabPopup") { Source = document, Converter = new BooleanToVisibilityConverter() });
+            popupButton.SetBinding(ToolTipProperty, new Binding("TabPopupToolTip") { Source = document });
+            Popup popup = new Popup() { PlacementTarget = popupButton, StaysOpen = false, Child = new ContentControl() };
+            ((ContentControl)popup.Child).SetBinding(ContentControl.ContentProperty, new Binding("TabPopupContent") { Source = document });
+            popup.SetBinding(Popup.IsOpenProperty, new Binding("IsChecked") { Source = popupButton, Mode = BindingMode.TwoWay });
+            header.Children.Add(popupButton);
+            header.Children.Add(popup);
             Button close = new Button() { Content = "×", Padding = new Thickness(3, 0, 3, 0), Margin = new Thickness(4, 0, 0, 0) };
             close.SetBinding(VisibilityProperty, new Binding("IsCloseable") { Source = document, Converter = new BooleanToVisibilityConverter() });
             close.Click += (sender, e) => document.Close();

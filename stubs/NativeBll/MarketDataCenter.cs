@@ -484,6 +484,12 @@ namespace NativeBll
                 if (!propertySubs.Contains(pCallback))
                 {
                     propertySubs.Add(pCallback);
+                    // A subscriber that comes after the connection gets the contracts at once.
+                    if (connected)
+                    {
+                        List<ContractProperty> props = quotes.Values.Select(q => q.Contract.Property()).ToList();
+                        CallbackThread.Post(() => pCallback.OnConractProperty(props));
+                    }
                 }
                 return Ok();
             }

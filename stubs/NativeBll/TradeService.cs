@@ -324,6 +324,11 @@ namespace NativeBll
                 {
                     sessionLogins.Add(id);
                 }
+                if (result.Succcess)
+                {
+                    // The session has no platform user for InitSystem or MarketQuotationLogin.
+                    Quotes.Connect();
+                }
                 return result;
             }
         }

@@ -8,6 +8,7 @@ using CppBllWrapper;
 using CppBllWrapper.FutureBiz;
 using GalaSoft.MvvmLight.Messaging;
 using SELREREX.TradePeak.Entity;
+using SELREREX.TradePeak.Service;
 using SELREREX.TradePeak.Service.Futures;
 using SELREREX.Utility.Common;
 using Xunit;
@@ -193,8 +194,14 @@ namespace SELREREX.Tests
         }
 
         [Fact]
-        public void BrokerOnlyLoginLogsTheAccountIn()
+        public void BrokerOnlyLoginLogsTheAccountInAndBringsContractsAndTicks()
         {
+            // A new session, as after the program's exit: nothing subscribed, the quote side down.
+            DM.UnSubscriberAll();
+            DM.TradeService.MTPExit();
+            bool contracts = false;
+            EventHandler<ContractPropertyArgs> added = (s, e) => contracts = true;
+            DM.DataCenter.ContractPropertyData.ContractPropertyDataChanged += added;
             List<TradeChannel> channels;
             DM.TradeService.GetTradeChannelList(out channels);
             TradeChannel channel = channels.Single(c => c.id == "SIM01");
@@ -202,6 +209,22 @@ namespace SELREREX.Tests
             Assert.NotEqual(0, DM.TradeService.NoneRegistryLogin(new TradeUser() { logInUser = "880002" }, channel, "bad").errCode);
             Assert.Equal(0, DM.TradeService.NoneRegistryLogin(new TradeUser() { logInUser = "880002" }, channel, "111111").errCode);
             Assert.True(WaitFor(() => Capital(new TradeAccountID(new InterLoginId("SIM01:880002"), "880002")) != null));
+
+            // LoginViewModel subscribes after the broker-only login.
+            DM.SubscribeAll();
+            Assert.True(WaitFor(() => contracts));
+            DM.DataCenter.ContractPropertyData.ContractPropertyDataChanged -= added;
+            Assert.NotEqual(0, Step("rb2510"));
+        }
+
+        [Fact]
+        public void SavedCommentComesBackWithTheNextAccountPush()
+        {
+            TradeAccountID acc = new TradeAccountID(new InterLoginId("SIM01:880001"), "880001");
+            DM.TradeAccountConfig.SetTradeAccountComment(acc, "套保账户");
+            Login("SIM01:880001", "111111");
+
+            Assert.True(WaitFor(() => Snap(DM.DataCenter.TradeAccountData.TradeAccountList).Any(e => e.TradeAccount.Equals(acc) && e.Comment == "套保账户")));
         }
 
         [Fact]

@@ -13,12 +13,18 @@ namespace SELREREX.Utility.Sound
     /// </summary>
     public static class SoundHelper
     {
-        public static List<SoundItem> SoundList { get; set; } = new List<SoundItem>()
+        private static List<SoundItem> soundList = new List<SoundItem>()
         {
             new SoundItem() { Title = "系统", SoundID = SoundIDs.System, ParentID = "-1" },
             new SoundItem() { Title = "启动", SoundID = SoundIDs.Start, ParentID = SoundIDs.System, Path = @"Sounds\Start.wav" },
             new SoundItem() { Title = "登录", SoundID = SoundIDs.LoginIn, ParentID = SoundIDs.System, Path = @"Sounds\LoginIn.wav" },
         };
+
+        public static List<SoundItem> SoundList
+        {
+            get { return soundList; }
+            set { soundList = value; }
+        }
 
         public static void PlaySound(string soundId)
         {

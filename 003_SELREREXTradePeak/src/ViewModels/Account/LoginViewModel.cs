@@ -399,6 +399,11 @@ namespace SELREREX.TradePeak.ViewModels.Account
                 OnClosingRequest(new DialogEventArgs(true));
 
                 CommonHelper.LoadCustomQuote();
+
+                Task.Run(() =>
+                {
+                    dataManager.SubscribeAll();
+                });
             }
             else
             {

@@ -2148,7 +2148,7 @@ namespace SELREREX.TradePeak.ViewModels.Futures
 
         private void TradeSettingCmdExecute()
         {
-            view.ShowWindows(ViewName.AccountUserDefMultiple, null);
+            view.ShowWindows(ViewName.TradeCancleSettings, null);
         }
 
         private void SetTriggerOrderDirectCmdExecute()

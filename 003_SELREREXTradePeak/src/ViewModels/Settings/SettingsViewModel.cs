@@ -152,6 +152,7 @@ namespace SELREREX.TradePeak.ViewModels.Settings
                         // The sound page edits its own model, so it is copied back into Model
                         // before saving.
                         Model.SysBaseSettings.SysSoundSettings = ssvm.SoundSettingsModel;
+                        SoundHelper.SoundList = ssvm.SoundSettingsModel.SoundList;
                     }
                 }
 

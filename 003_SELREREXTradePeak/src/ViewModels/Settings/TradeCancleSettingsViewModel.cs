@@ -53,6 +53,10 @@ namespace SELREREX.TradePeak.ViewModels.Settings
             {
                 tradeSettingParams = value;
                 RaisePropertyChanged(() => TradeSettingParams);
+                // The position-closing and order-assistant panels edit their own copies.
+                TradeOffsets = value.tradeOffset;
+                EntrustAssistants = value.entrustAssistant;
+                EntrustAssistantEnable = EntrustAssistants.enable;
             }
         }
         
@@ -304,6 +308,7 @@ namespace SELREREX.TradePeak.ViewModels.Settings
         private void SaveTradeSettingParams()
         {
             InitTradeSettingParams();
+            Serializer.XmlSerializerToFile(TradeSettingParams, TradeSettingParamsFile);
             // Every account receives the same TradeSettingParams object, together with its own
             // multiple.
             foreach (var item in TradeAccDefMultipleList)

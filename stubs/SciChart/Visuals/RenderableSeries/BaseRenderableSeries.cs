@@ -25,15 +25,12 @@ namespace Abt.Controls.SciChart.Visuals.RenderableSeries
             return new HitTestInfo();
         }
 
+        /// <summary>
+        /// Every hit test is empty, so there is no series info.
+        /// </summary>
         public SeriesInfo GetSeriesInfo(HitTestInfo hitTestInfo)
         {
-            if (hitTestInfo.IsEmpty())
-                return null;
-            return new XySeriesInfo()
-            {
-                XValue = hitTestInfo.XValue,
-                FormattedXValue = hitTestInfo.XValue == null ? null : hitTestInfo.XValue.ToString()
-            };
+            return null;
         }
     }
 

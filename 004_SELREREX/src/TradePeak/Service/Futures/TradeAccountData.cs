@@ -39,9 +39,11 @@ namespace SELREREX.TradePeak.Service.Futures
         /// </summary>
         public void AddTradeAccount(TradeAccountID tradeAccount)
         {
+            // The comment the account list saved for this account.
+            string comment = DataManager.Instance.TradeAccountConfig.GetTradeAccountComment(tradeAccount);
             lock (tradeAccountList)
             {
-                TradeAccountEntity entity = new TradeAccountEntity(tradeAccount);
+                TradeAccountEntity entity = new TradeAccountEntity(tradeAccount) { Comment = comment };
                 int index = tradeAccountList.FindIndex(it => it.TradeAccount.Equals(tradeAccount));
                 if (index >= 0)
                 {
