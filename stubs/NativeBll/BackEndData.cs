@@ -86,6 +86,7 @@ namespace NativeBll
         public double Balance;
         public string BrokerBranchId;
         public string Currency;
+        public string Password;
     }
 
     internal class TickRow
@@ -206,7 +207,8 @@ namespace NativeBll
                     BankAccountNo = f[5],
                     Balance = Num(f[6]),
                     BrokerBranchId = f[7],
-                    Currency = f[8]
+                    Currency = f[8],
+                    Password = f[9]
                 });
             }
             foreach (string[] f in Read(Path.Combine(folder, "Contracts.csv")))

@@ -658,7 +658,8 @@ namespace NativeBll
         }
 
         /// <summary>
-        /// Moves money between the bank balance and the capital; answers OnRspFrom…, then OnAddAccount.
+        /// Moves money between the bank balance and the capital once the bank password and the fund
+        /// password (the account's) are right; answers OnRspFrom…, then OnAddAccount.
         /// </summary>
         private CallResult Transfer(TradeAccountID tradeAccount, TransferFieldClr transfer, bool toFutures)
         {
@@ -669,6 +670,8 @@ namespace NativeBll
                 double amount = transfer == null ? 0 : transfer.TradeAmount;
                 string error = a == null || !a.IsLogin ? "交易账户未登录"
                     : bank == null ? "银行账户未绑定"
+                    : transfer.BankPassWord != bank.Password ? "银行密码错误"
+                    : transfer.Password != a.Data.Password ? "资金密码错误"
                     : amount <= 0 ? "转账金额必须大于0"
                     : toFutures && bank.Balance < amount ? "银行余额不足"
                     : !toFutures && Capital(a).avalbaleWithdraw < amount ? "可取资金不足"

@@ -306,12 +306,29 @@ namespace SELREREX.Tests
             AccountregisterFieldClr bank = Snap(DM.DataCenter.BankInfoData.BankInfoEntityList).First(b => b.BankInfo.AccountID == "880003").BankInfo;
             double balance = Capital(acc).balance;
 
-            DM.TradeCenterClr.ReqFromBankToFutureByFuture(acc, new TransferFieldClr() { BankAccount = bank.BankAccount, TradeAmount = 10000 });
+            DM.TradeCenterClr.ReqFromBankToFutureByFuture(acc, new TransferFieldClr() { BankAccount = bank.BankAccount, BankPassWord = "135791", Password = "111111", TradeAmount = 10000 });
             Assert.True(WaitFor(() => Capital(acc).balance == balance + 10000));
-            DM.TradeCenterClr.ReqFromFutureToBankByFuture(acc, new TransferFieldClr() { BankAccount = bank.BankAccount, TradeAmount = 4000 });
+            DM.TradeCenterClr.ReqFromFutureToBankByFuture(acc, new TransferFieldClr() { BankAccount = bank.BankAccount, BankPassWord = "135791", Password = "111111", TradeAmount = 4000 });
             Assert.True(WaitFor(() => Capital(acc).balance == balance + 6000));
-            DM.TradeCenterClr.ReqFromBankToFutureByFuture(acc, new TransferFieldClr() { BankAccount = bank.BankAccount, TradeAmount = 1e9 });
+            DM.TradeCenterClr.ReqFromBankToFutureByFuture(acc, new TransferFieldClr() { BankAccount = bank.BankAccount, BankPassWord = "135791", Password = "111111", TradeAmount = 1e9 });
             Assert.True(Said("银行余额不足"));
+        }
+
+        [Fact]
+        public void BankTransferWithAWrongBankOrFundPasswordIsRefused()
+        {
+            TradeAccountID acc = Login("SIM02:660002", "222222");
+            DM.TradeCenterClr.ReqAllBankAccount(acc);
+            Assert.True(WaitFor(() => Snap(DM.DataCenter.BankInfoData.BankInfoEntityList).Any(b => b.BankInfo.AccountID == "660002")));
+            string bank = Snap(DM.DataCenter.BankInfoData.BankInfoEntityList).First(b => b.BankInfo.AccountID == "660002").BankInfo.BankAccount;
+            double deposit = Capital(acc).deposite;
+
+            DM.TradeCenterClr.ReqFromBankToFutureByFuture(acc, new TransferFieldClr() { BankAccount = bank, BankPassWord = "000000", Password = "222222", TradeAmount = 3000 });
+            Assert.True(Said("银行密码错误"));
+            DM.TradeCenterClr.ReqFromBankToFutureByFuture(acc, new TransferFieldClr() { BankAccount = bank, BankPassWord = "556677", Password = "111111", TradeAmount = 3000 });
+            Assert.True(Said("资金密码错误"));
+            DM.TradeCenterClr.ReqFromBankToFutureByFuture(acc, new TransferFieldClr() { BankAccount = bank, BankPassWord = "556677", Password = "222222", TradeAmount = 700 });
+            Assert.True(WaitFor(() => Capital(acc).deposite == deposit + 700));
         }
 
         [Fact]
