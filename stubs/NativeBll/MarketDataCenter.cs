@@ -202,17 +202,8 @@ namespace NativeBll
             q.OutsideVol += outside ? row.Volume : 0;
             double average = q.TotalVol > 0 ? c.Round(q.Turnover / (q.TotalVol * c.Multiplier)) : row.Last;
 
-            BidAsk[] levels = new BidAsk[5];
-            for (int k = 0; k < levels.Length; k++)
-            {
-                levels[k] = new BidAsk()
-                {
-                    bid = c.Round(row.Bid - k * c.TickSize),
-                    bidVol = row.BidVol + 7 * k,
-                    ask = c.Round(row.Ask + k * c.TickSize),
-                    askVol = row.AskVol + 5 * k
-                };
-            }
+            // The tick files hold the first level only; the program pads the other four.
+            BidAsk[] levels = { new BidAsk() { bid = row.Bid, bidVol = row.BidVol, ask = row.Ask, askVol = row.AskVol } };
             double bids = levels.Sum(l => l.bidVol);
             double asks = levels.Sum(l => l.askVol);
             q.Tick = new TickDeepLevel()
