@@ -29,6 +29,19 @@ namespace NativeBll
             public int Sign;
         }
 
+        /// <summary>
+        /// A working order whose MonitorParam cancels it, or sends its unfilled rest again, once
+        /// the delay from its insert time has passed. These delays, and the entrust assistant's
+        /// that TradeCenter applies, are seconds: the settings screens ask for them as waits
+        /// (撤单等待, 补单等待, 未成交撤单，延时) in boxes a few digits wide, naming no unit.
+        /// </summary>
+        private class Watch
+        {
+            public Order Order;
+            public MonitorParam Param;
+            public bool Cancelled;
+        }
+
         private readonly TradeService service;
         private IChuringToolCallbackClr callback;
         private readonly List<Condition> conditions = new List<Condition>();
@@ -37,6 +50,7 @@ namespace NativeBll
         /// Open orders waiting for their fill to start a monitor.
         /// </summary>
         private readonly Dictionary<Order, MonitorParam> pending = new Dictionary<Order, MonitorParam>();
+        private readonly List<Watch> watches = new List<Watch>();
         private int seq;
 
         internal ChuringTool(TradeService service)
@@ -94,12 +108,17 @@ namespace NativeBll
         }
 
         /// <summary>
-        /// Places the order; an open with stops enabled gets a monitor once it fills.
+        /// Places the order; an open with stops enabled gets a monitor once it fills, and a working
+        /// order with unfilled cancel or supplement enabled is watched.
         /// </summary>
         private CallResult Send(PlaceOrder po, MonitorParam mp)
         {
             Order order;
             CallResult r = service.Broker.Place(po, out order);
+            if (r.Succcess && mp != null && mp.enalbe && (mp.unfilledCancel || mp.suplementOrder) && TradeCenter.Working(order))
+            {
+                watches.Add(new Watch() { Order = order, Param = Copy.Of(mp) });
+            }
             if (r.Succcess && mp != null && mp.enalbe && (mp.stopLose || mp.stopProfit) && order.psType == PositionType.Open)
             {
                 if (order.status == OrderStatus.Filled)
@@ -287,6 +306,10 @@ namespace NativeBll
                     Send(c.Order.placeOrder, c.Param);
                 }
             }
+            foreach (Watch w in watches.Where(it => it.Order.codeId.code == code).ToList())
+            {
+                Expire(w, q);
+            }
             foreach (Monitor m in monitors.Where(it => !it.Item.finished && it.Contract.Code.code == code).ToList())
             {
                 MonitorItem item = m.Item;
@@ -298,6 +321,61 @@ namespace NativeBll
                     Close(m, q, lost ? "止损平仓" : "止盈平仓");
                 }
                 Post(item);
+            }
+        }
+
+        /// <summary>
+        /// After supplementDelay the unfilled rest is sent again, at the opponent price moved
+        /// suplementPriceOffset ticks up for a buy, down for a sell; else after cancelDelay the
+        /// order is cancelled. An order filled, or cancelled by others, is no longer watched.
+        /// </summary>
+        private void Expire(Watch w, Quote q)
+        {
+            Order o = w.Order;
+            MonitorParam mp = w.Param;
+            double waited = (DateTime.Now - o.insertTime).TotalSeconds;
+            TradeCenter.Account a = service.Broker.Find(o.tradeAcc);
+            if (!TradeCenter.Working(o) && !w.Cancelled)
+            {
+                watches.Remove(w);
+            }
+            else if (mp.suplementOrder && waited >= mp.supplementDelay)
+            {
+                watches.Remove(w);
+                if (TradeCenter.Working(o))
+                {
+                    service.Broker.Cancel(a, o);
+                }
+                int sign = o.direct == Direct.Buy ? 1 : -1;
+                PlaceOrder po = new PlaceOrder()
+                {
+                    tradeAcc = o.tradeAcc,
+                    quantity = o.orderVolume - o.filledVolume,
+                    clientOrderFlag = Guid.NewGuid().ToString(),
+                    detail = new PlaceOrderData()
+                    {
+                        codeId = q.Contract.Code,
+                        direct = o.direct,
+                        psType = o.psType,
+                        aimType = o.aimType,
+                        orderPriceType = OrderPriceType.LimitPrice,
+                        price = q.Contract.Round(q.Opponent(o.direct) + sign * mp.suplementPriceOffset * q.Contract.TickSize),
+                        orderSource = "补单"
+                    }
+                };
+                // The rest is sent once; its stops and unfilled cancel still apply.
+                MonitorParam rest = Copy.Of(mp);
+                rest.suplementOrder = false;
+                Send(po, rest);
+            }
+            else if (mp.unfilledCancel && !w.Cancelled && waited >= mp.cancelDelay)
+            {
+                service.Broker.Cancel(a, o);
+                w.Cancelled = true;
+                if (!mp.suplementOrder)
+                {
+                    watches.Remove(w);
+                }
             }
         }
 

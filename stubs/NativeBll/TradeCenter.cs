@@ -441,14 +441,24 @@ namespace NativeBll
         }
 
         /// <summary>
-        /// Fills the working orders the tick crossed, then sends the holders of the contract their
-        /// position and capital at the new price.
+        /// Cancels the working orders whose account's entrust assistant waited long enough for
+        /// them, fills the working orders the tick crossed, then sends the holders of the contract
+        /// their position and capital at the new price.
         /// </summary>
         private void OnTick(Quote q)
         {
             string code = q.Contract.Code.code;
             foreach (Account a in accounts.Values)
             {
+                TradeSettingParam settings = service.Config.GetUserTradeParamsSetting(a.Id);
+                EntrustAssistant assistant = settings == null ? null : settings.entrustAssistant;
+                if (assistant != null && assistant.enable && assistant.unfilledCancel)
+                {
+                    foreach (Order o in a.Orders.Where(o => Working(o) && o.codeId.code == code && (DateTime.Now - o.insertTime).TotalSeconds >= assistant.cancelDelay).ToList())
+                    {
+                        Cancel(a, o);
+                    }
+                }
                 foreach (Order o in a.Orders.Where(o => Working(o) && o.codeId.code == code && Crossed(o, q.Last)).ToList())
                 {
                     Fill(a, o, o.direct == Direct.Buy ? Math.Min(o.price, q.Last) : Math.Max(o.price, q.Last));

@@ -372,6 +372,39 @@ namespace SELREREX.Tests
         }
 
         [Fact]
+        public void UnfilledOrdersAreSentAgainOrCancelledOnceTheirDelayHasPassed()
+        {
+            TradeAccountID acc = Login("SIM01:880001", "111111");
+            CodeID code = new CodeID("IF2509", ExchangePlace.CFFEX);
+            PlaceOrder far = Po(acc, code, Direct.Buy, PositionType.Open, OrderPriceType.LimitPrice, Tick("IF2509").lowerLimit, 2);
+            MonitorParam supplement = new MonitorParam() { enalbe = true, suplementOrder = true, supplementDelay = 1, suplementPriceOffset = 2 };
+
+            DM.ChuringTool.PlaceOrder(new List<PlaceOrder>() { far }, supplement);
+            Assert.True(WaitFor(() => Orders(acc).Any(o => o.clientOrderFlag == far.clientOrderFlag && o.status == OrderStatus.Unfilled)));
+            Thread.Sleep(1100);
+            Step("IF2509");
+            double ask = Tick("IF2509").bidAsks[0].ask;
+            Assert.True(WaitFor(() => Orders(acc).Any(o => o.clientOrderFlag == far.clientOrderFlag && o.status == OrderStatus.Cancelled)));
+            Assert.True(WaitFor(() => Orders(acc).Any(o => o.orderVolume == 2 && Math.Abs(o.price - ask - 2 * 0.2) < 1e-6)));
+
+            // The account's entrust assistant cancels any of its working orders.
+            PlaceOrder other = Po(acc, code, Direct.Buy, PositionType.Open, OrderPriceType.LimitPrice, Tick("IF2509").lowerLimit, 1);
+            DM.TradeAccountConfig.SetUserTradeParamsSetting(acc, new TradeSettingParam() { entrustAssistant = new EntrustAssistant() { enable = true, unfilledCancel = true, cancelDelay = 1 } });
+            try
+            {
+                DM.TradeCenterClr.ReqPlaceOrder(other);
+                Assert.True(WaitFor(() => Orders(acc).Any(o => o.clientOrderFlag == other.clientOrderFlag && o.status == OrderStatus.Unfilled)));
+                Thread.Sleep(1100);
+                Step("IF2509");
+                Assert.True(WaitFor(() => Orders(acc).Any(o => o.clientOrderFlag == other.clientOrderFlag && o.status == OrderStatus.Cancelled)));
+            }
+            finally
+            {
+                DM.TradeAccountConfig.SetUserTradeParamsSetting(acc, null);
+            }
+        }
+
+        [Fact]
         public void StrategyOpensOnItsTriggerAndCoversOnItsCoverCondition()
         {
             TradeAccountID acc = Login("SIM02:660002", "222222");
