@@ -42,7 +42,8 @@ namespace NativeBll
             ConditionType.PriceRising, ConditionType.PriceFalling, ConditionType.PointRising, ConditionType.PointFalling,
             ConditionType.CurrPriceCompareySOrXS, ConditionType.CurrPriceCompareySOrXSAndSeconds, ConditionType.PrevKLineCompareySOrXS,
             ConditionType.PrevKLineComparePrevPrevKLine, ConditionType.PrevKLineVolCompareThreshold, ConditionType.RetraceDySoon,
-            ConditionType.EntryDate, ConditionType.ConditionTime
+            ConditionType.EntryDate, ConditionType.ConditionTime, ConditionType.PrevKLineMacdBarValue,
+            ConditionType.PrevKLineAndPreKLineKdIndicators, ConditionType.CommonIndicatorTurnUp, ConditionType.CommonIndicatorTurnDown
         };
 
         private readonly TradeService service;
@@ -343,7 +344,8 @@ namespace NativeBll
         /// <summary>
         /// The line is the previous settlement for a trigger and the open price for a cover; the
         /// first parameter is the deviation from it (a price, or a fraction with DeviationPercent),
-        /// and greate says above or below.
+        /// and greate says above or below. For MACD and KD the second parameter names the value
+        /// and holds the line; for a turn of K it holds the number of bars since the turn.
         /// </summary>
         private static bool Holds(Condition c, Strategy s, double line)
         {
@@ -351,6 +353,7 @@ namespace NativeBll
             double last = q.Last;
             DateTime now = DateTime.Now;
             ConditionParamValue first = c.Data.paramList == null ? null : c.Data.paramList.FirstOrDefault();
+            ConditionParamValue second = c.Data.paramList == null ? null : c.Data.paramList.Skip(1).FirstOrDefault();
             double d = first == null ? 0 : Number(first.value);
             Func<double, double> level = x => first != null && first.type == ConditionParamType.DeviationPercent ? x * (1 + d) : x + d;
             Func<double, double, bool> compare = (v, lv) => c.Data.greate ? v >= lv : v <= lv;
@@ -401,23 +404,81 @@ namespace NativeBll
                     return date != null && DateTime.TryParse(date.value, out at) && now >= at;
                 case ConditionType.ConditionTime:
                     return (now - c.Registered).TotalSeconds >= d;
+                case ConditionType.PrevKLineMacdBarValue:
+                    // The bar value of the current bar, or with PrevMacdBarValueNum of the previous one.
+                    int back = second != null && second.type == ConditionParamType.PrevMacdBarValueNum ? 2 : 1;
+                    return second != null && bars.Count >= back && compare(Macd(bars)[bars.Count - back], level(Number(second.value)));
+                case ConditionType.PrevKLineAndPreKLineKdIndicators:
+                    // K, D or J of the previous bar.
+                    int kdj = second == null ? -1 : second.type == ConditionParamType.UpKdIndicatorsK ? 0 : second.type == ConditionParamType.DownKdIndicatorsD ? 1
+                        : second.type == ConditionParamType.UpKdIndicatorsJ ? 2 : -1;
+                    return kdj >= 0 && bars.Count >= 2 && compare(Kd(bars)[bars.Count - 2][kdj], level(Number(second.value)));
+                case ConditionType.CommonIndicatorTurnUp:
+                case ConditionType.CommonIndicatorTurnDown:
+                    // K turned at the bar the second parameter counts back: it came down into that
+                    // bar (for a turn down: up) and stayed above (below) it since. Its move from
+                    // there is compared with the deviation, a fraction of K there with DeviationPercent.
+                    int sign = c.Data.condType == ConditionType.CommonIndicatorTurnUp ? 1 : -1;
+                    List<double> k = Kd(bars).Select(v => sign * v[0]).ToList();
+                    int turn = k.Count - 1 - Math.Max(1, second == null ? 0 : (int)Number(second.value));
+                    return turn >= 1 && k[turn - 1] > k[turn] && k.Skip(turn + 1).All(v => v > k[turn])
+                        && compare(k[k.Count - 1] - k[turn], first != null && first.type == ConditionParamType.DeviationPercent ? Math.Abs(k[turn] * d) : Math.Abs(d));
                 default:
                     return false;
             }
         }
 
         /// <summary>
-        /// Minute bars of the last three minutes of replayed ticks.
+        /// Minute bars of the last hundred minutes of replayed ticks, enough for MACD and KD to
+        /// settle.
         /// </summary>
         private static List<KLine> Minutes(Quote q)
         {
-            DateTime cutoff = Bars.Start(q.History[q.History.Count - 1].Time, TimeType.M1).AddMinutes(-2);
+            DateTime cutoff = Bars.Start(q.History[q.History.Count - 1].Time, TimeType.M1).AddMinutes(-99);
             int i = q.History.Count;
             while (i > 0 && q.History[i - 1].Time >= cutoff)
             {
                 i--;
             }
             return Bars.Build(q.History.GetRange(i, q.History.Count - i), TimeType.M1);
+        }
+
+        /// <summary>
+        /// The MACD (12, 26, 9) bar value of each bar, 2 * (DIF - DEA), the averages starting at
+        /// the first bar.
+        /// </summary>
+        private static List<double> Macd(List<KLine> bars)
+        {
+            List<double> values = new List<double>();
+            double fast = 0, slow = 0, dea = 0;
+            for (int i = 0; i < bars.Count; i++)
+            {
+                double close = bars[i].close;
+                fast = i == 0 ? close : fast + (close - fast) * 2 / 13;
+                slow = i == 0 ? close : slow + (close - slow) * 2 / 27;
+                dea = i == 0 ? 0 : dea + (fast - slow - dea) * 2 / 10;
+                values.Add(2 * (fast - slow - dea));
+            }
+            return values;
+        }
+
+        /// <summary>
+        /// K, D and J = 3K - 2D of KD (9, 3, 3) for each bar, K and D starting at 50.
+        /// </summary>
+        private static List<double[]> Kd(List<KLine> bars)
+        {
+            List<double[]> values = new List<double[]>();
+            double k = 50, d = 50;
+            for (int i = 0; i < bars.Count; i++)
+            {
+                List<KLine> nine = bars.GetRange(Math.Max(0, i - 8), Math.Min(9, i + 1));
+                double low = nine.Min(b => b.low), high = nine.Max(b => b.high);
+                double rsv = high > low ? (bars[i].close - low) / (high - low) * 100 : 50;
+                k = k * 2 / 3 + rsv / 3;
+                d = d * 2 / 3 + k / 3;
+                values.Add(new[] { k, d, 3 * k - 2 * d });
+            }
+            return values;
         }
     }
 }

@@ -411,9 +411,9 @@ namespace SELREREX.Tests
             PlaceOrder po = Po(acc, new CodeID("SR509", ExchangePlace.ZCE), Direct.Buy, PositionType.Open, OrderPriceType.AnyPrice, 0, 1);
             ConditionData now = new ConditionData() { condType = ConditionType.ConditionTime, greate = true, paramList = new List<ConditionParamValue>() { new ConditionParamValue() { type = ConditionParamType.DeviationValue, value = "0" } } };
             Func<ConditionType, ConditionData> twoTicks = t => new ConditionData() { condType = t, paramList = new List<ConditionParamValue>() { new ConditionParamValue() { type = ConditionParamType.DeviationValue, value = "2" } } };
-            ConditionData indicator = new ConditionData() { condType = ConditionType.CommonIndicatorTurnUp, paramList = new List<ConditionParamValue>() };
+            ConditionData risk = new ConditionData() { condType = ConditionType.CheckRiskByPrice, paramList = new List<ConditionParamValue>() };
 
-            Assert.False(DM.ModelTradingClr.PlaceTriggerOrderWithCoverStrategyBatch(new List<PlaceOrder>() { po }, new List<ConditionData>() { indicator }, null, null, null).Succcess);
+            Assert.False(DM.ModelTradingClr.PlaceTriggerOrderWithCoverStrategyBatch(new List<PlaceOrder>() { po }, new List<ConditionData>() { risk }, null, null, null).Succcess);
             Assert.True(DM.ModelTradingClr.PlaceTriggerOrderWithCoverStrategyBatch(new List<PlaceOrder>() { po }, new List<ConditionData>() { now }, null,
                 new List<ConditionData>() { twoTicks(ConditionType.PointRising), twoTicks(ConditionType.PointFalling) }, null).Succcess);
             Assert.True(WaitFor(() => Snap(DM.DataCenter.ModelTradeData.ModelTradingDataEntityList).Any(s => s.ModelTradingData.code == "SR509" && s.ModelTradingData.status == ModelTradingStatus.kModelTradingTracking)));
@@ -425,6 +425,33 @@ namespace SELREREX.Tests
 
             Assert.True(WaitFor(() => Snap(DM.DataCenter.ModelTradeData.ModelTradingDataEntityList).Any(s => s.ModelTradingData.code == "SR509" && s.ModelTradingData.status == ModelTradingStatus.Stopped)));
             Assert.True(WaitFor(() => Position(acc, "SR509") == null));
+        }
+
+        [Fact]
+        public void StrategyMacdAndKdConditionsAreComparedAsGreateSays()
+        {
+            TradeAccountID acc = Login("SIM01:880002", "111111");
+            for (int i = 0; i < 12; i++)
+            {
+                Step("m2509");
+            }
+            Func<ConditionType, ConditionParamType, string, bool, List<ConditionData>> when = (t, p, v, greate) => new List<ConditionData>() { new ConditionData() { condType = t, greate = greate,
+                paramList = new List<ConditionParamValue>() { new ConditionParamValue() { type = ConditionParamType.DeviationValue, value = "0" }, new ConditionParamValue() { type = p, value = v } } } };
+            Func<string, List<ModelTradingData>> of = code => Snap(DM.DataCenter.ModelTradeData.ModelTradingDataEntityList).Select(e => e.ModelTradingData).Where(s => s.tradeAccId.Equals(acc) && s.code == code).ToList();
+
+            // Each pair asks for a value at least and at most the same line.
+            foreach (bool greate in new[] { true, false })
+            {
+                Assert.True(DM.ModelTradingClr.PlaceTriggerOrderWithCoverStrategyBatch(new List<PlaceOrder>() { Po(acc, new CodeID("m2509", ExchangePlace.DCE), Direct.Buy, PositionType.Open, OrderPriceType.AnyPrice, 0, 1) },
+                    when(ConditionType.PrevKLineMacdBarValue, ConditionParamType.CurrMacdBarValueNum, "0", greate), null, null, null).Succcess);
+                Assert.True(DM.ModelTradingClr.PlaceTriggerOrderWithCoverStrategyBatch(new List<PlaceOrder>() { Po(acc, new CodeID("rb2510", ExchangePlace.SHFE), Direct.Buy, PositionType.Open, OrderPriceType.AnyPrice, 0, 1) },
+                    when(ConditionType.PrevKLineAndPreKLineKdIndicators, ConditionParamType.UpKdIndicatorsJ, "50", greate), null, null, null).Succcess);
+            }
+
+            // The one of each pair that holds opens at once and is done; the other waits.
+            Assert.True(WaitFor(() => new[] { "m2509", "rb2510" }.All(c => of(c).Count(s => s.status == ModelTradingStatus.Stopped) == 1
+                && of(c).Count(s => s.status == ModelTradingStatus.kModelTradingOpening) == 1)));
+            of("m2509").Concat(of("rb2510")).Where(s => s.status == ModelTradingStatus.kModelTradingOpening).ToList().ForEach(s => DM.ModelTradingClr.CancelByStrategyId(s.strategyId));
         }
 
         [Fact]
