@@ -313,6 +313,15 @@ namespace NativeBll
             foreach (Monitor m in monitors.Where(it => !it.Item.finished && it.Contract.Code.code == code).ToList())
             {
                 MonitorItem item = m.Item;
+                // Other orders, a position adjustment for one, closed what the monitor covers.
+                if (service.Broker.Closable(m.Account, code, m.Sign > 0 ? Direct.Sell : Direct.Buy) < item.order.filledVolume)
+                {
+                    item.finished = true;
+                    item.triggerTime = Now();
+                    item.operating = "持仓不足，监控结束";
+                    Post(item);
+                    continue;
+                }
                 item.profit = m.Sign * (last - item.openPrice) * item.order.filledVolume * m.Contract.Multiplier;
                 bool lost = item.stopLostPrice != 0 && (m.Sign > 0 ? last <= item.stopLostPrice : last >= item.stopLostPrice);
                 bool won = item.stopProfitPrice != 0 && (m.Sign > 0 ? last >= item.stopProfitPrice : last <= item.stopProfitPrice);

@@ -372,6 +372,23 @@ namespace SELREREX.Tests
         }
 
         [Fact]
+        public void StopMonitorEndsWhenOtherOrdersCloseItsPosition()
+        {
+            TradeAccountID acc = Login("SIM02:660001", "222222");
+            CodeID rb = new CodeID("rb2510", ExchangePlace.SHFE);
+            MonitorParam farStop = new MonitorParam() { enalbe = true, stopLose = true, stopLosePriceOffset = 500, anyPrice = true };
+
+            DM.ChuringTool.PlaceOrder(new List<PlaceOrder>() { Po(acc, rb, Direct.Sell, PositionType.Open, OrderPriceType.AnyPrice, 0, 2) }, farStop);
+            Assert.True(WaitFor(() => Snap(DM.DataCenter.MonitorItemData.MonitorItemList).Any(m => m.MonitorItem.order.tradeAcc.Equals(acc))));
+            DM.TradeCenterClr.ReqPlaceOrder(Po(acc, rb, Direct.Buy, PositionType.Cover, OrderPriceType.AnyPrice, 0, 1));
+            Assert.True(WaitFor(() => Position(acc, "rb2510") != null && Position(acc, "rb2510").Short.total == 1));
+            Step("rb2510");
+
+            Assert.True(WaitFor(() => Snap(DM.DataCenter.MonitorItemData.MonitorItemList).Any(m => m.MonitorItem.order.tradeAcc.Equals(acc) && m.MonitorItem.finished && m.MonitorItem.operating.Contains("持仓不足"))));
+            Assert.Equal(1, Position(acc, "rb2510").Short.total);
+        }
+
+        [Fact]
         public void UnfilledOrdersAreSentAgainOrCancelledOnceTheirDelayHasPassed()
         {
             TradeAccountID acc = Login("SIM01:880001", "111111");
