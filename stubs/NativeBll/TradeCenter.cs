@@ -441,14 +441,24 @@ namespace NativeBll
         }
 
         /// <summary>
-        /// Fills the working orders the tick crossed, then sends the holders of the contract their
-        /// position and capital at the new price.
+        /// Cancels the working orders whose account's entrust assistant waited long enough for
+        /// them, fills the working orders the tick crossed, then sends the holders of the contract
+        /// their position and capital at the new price.
         /// </summary>
         private void OnTick(Quote q)
         {
             string code = q.Contract.Code.code;
             foreach (Account a in accounts.Values)
             {
+                TradeSettingParam settings = service.Config.GetUserTradeParamsSetting(a.Id);
+                EntrustAssistant assistant = settings == null ? null : settings.entrustAssistant;
+                if (assistant != null && assistant.enable && assistant.unfilledCancel)
+                {
+                    foreach (Order o in a.Orders.Where(o => Working(o) && o.codeId.code == code && (DateTime.Now - o.insertTime).TotalSeconds >= assistant.cancelDelay).ToList())
+                    {
+                        Cancel(a, o);
+                    }
+                }
                 foreach (Order o in a.Orders.Where(o => Working(o) && o.codeId.code == code && Crossed(o, q.Last)).ToList())
                 {
                     Fill(a, o, o.direct == Direct.Buy ? Math.Min(o.price, q.Last) : Math.Max(o.price, q.Last));
@@ -658,7 +668,8 @@ namespace NativeBll
         }
 
         /// <summary>
-        /// Moves money between the bank balance and the capital; answers OnRspFrom…, then OnAddAccount.
+        /// Moves money between the bank balance and the capital once the bank password and the fund
+        /// password (the account's) are right; answers OnRspFrom…, then OnAddAccount.
         /// </summary>
         private CallResult Transfer(TradeAccountID tradeAccount, TransferFieldClr transfer, bool toFutures)
         {
@@ -669,6 +680,8 @@ namespace NativeBll
                 double amount = transfer == null ? 0 : transfer.TradeAmount;
                 string error = a == null || !a.IsLogin ? "交易账户未登录"
                     : bank == null ? "银行账户未绑定"
+                    : transfer.BankPassWord != bank.Password ? "银行密码错误"
+                    : transfer.Password != a.Data.Password ? "资金密码错误"
                     : amount <= 0 ? "转账金额必须大于0"
                     : toFutures && bank.Balance < amount ? "银行余额不足"
                     : !toFutures && Capital(a).avalbaleWithdraw < amount ? "可取资金不足"

@@ -329,12 +329,29 @@ namespace SELREREX.Tests
             AccountregisterFieldClr bank = Snap(DM.DataCenter.BankInfoData.BankInfoEntityList).First(b => b.BankInfo.AccountID == "880003").BankInfo;
             double balance = Capital(acc).balance;
 
-            DM.TradeCenterClr.ReqFromBankToFutureByFuture(acc, new TransferFieldClr() { BankAccount = bank.BankAccount, TradeAmount = 10000 });
+            DM.TradeCenterClr.ReqFromBankToFutureByFuture(acc, new TransferFieldClr() { BankAccount = bank.BankAccount, BankPassWord = "135791", Password = "111111", TradeAmount = 10000 });
             Assert.True(WaitFor(() => Capital(acc).balance == balance + 10000));
-            DM.TradeCenterClr.ReqFromFutureToBankByFuture(acc, new TransferFieldClr() { BankAccount = bank.BankAccount, TradeAmount = 4000 });
+            DM.TradeCenterClr.ReqFromFutureToBankByFuture(acc, new TransferFieldClr() { BankAccount = bank.BankAccount, BankPassWord = "135791", Password = "111111", TradeAmount = 4000 });
             Assert.True(WaitFor(() => Capital(acc).balance == balance + 6000));
-            DM.TradeCenterClr.ReqFromBankToFutureByFuture(acc, new TransferFieldClr() { BankAccount = bank.BankAccount, TradeAmount = 1e9 });
+            DM.TradeCenterClr.ReqFromBankToFutureByFuture(acc, new TransferFieldClr() { BankAccount = bank.BankAccount, BankPassWord = "135791", Password = "111111", TradeAmount = 1e9 });
             Assert.True(Said("银行余额不足"));
+        }
+
+        [Fact]
+        public void BankTransferWithAWrongBankOrFundPasswordIsRefused()
+        {
+            TradeAccountID acc = Login("SIM02:660002", "222222");
+            DM.TradeCenterClr.ReqAllBankAccount(acc);
+            Assert.True(WaitFor(() => Snap(DM.DataCenter.BankInfoData.BankInfoEntityList).Any(b => b.BankInfo.AccountID == "660002")));
+            string bank = Snap(DM.DataCenter.BankInfoData.BankInfoEntityList).First(b => b.BankInfo.AccountID == "660002").BankInfo.BankAccount;
+            double deposit = Capital(acc).deposite;
+
+            DM.TradeCenterClr.ReqFromBankToFutureByFuture(acc, new TransferFieldClr() { BankAccount = bank, BankPassWord = "000000", Password = "222222", TradeAmount = 3000 });
+            Assert.True(Said("银行密码错误"));
+            DM.TradeCenterClr.ReqFromBankToFutureByFuture(acc, new TransferFieldClr() { BankAccount = bank, BankPassWord = "556677", Password = "111111", TradeAmount = 3000 });
+            Assert.True(Said("资金密码错误"));
+            DM.TradeCenterClr.ReqFromBankToFutureByFuture(acc, new TransferFieldClr() { BankAccount = bank, BankPassWord = "556677", Password = "222222", TradeAmount = 700 });
+            Assert.True(WaitFor(() => Capital(acc).deposite == deposit + 700));
         }
 
         [Fact]
@@ -378,15 +395,65 @@ namespace SELREREX.Tests
         }
 
         [Fact]
+        public void StopMonitorEndsWhenOtherOrdersCloseItsPosition()
+        {
+            TradeAccountID acc = Login("SIM02:660001", "222222");
+            CodeID rb = new CodeID("rb2510", ExchangePlace.SHFE);
+            MonitorParam farStop = new MonitorParam() { enalbe = true, stopLose = true, stopLosePriceOffset = 500, anyPrice = true };
+
+            DM.ChuringTool.PlaceOrder(new List<PlaceOrder>() { Po(acc, rb, Direct.Sell, PositionType.Open, OrderPriceType.AnyPrice, 0, 2) }, farStop);
+            Assert.True(WaitFor(() => Snap(DM.DataCenter.MonitorItemData.MonitorItemList).Any(m => m.MonitorItem.order.tradeAcc.Equals(acc))));
+            DM.TradeCenterClr.ReqPlaceOrder(Po(acc, rb, Direct.Buy, PositionType.Cover, OrderPriceType.AnyPrice, 0, 1));
+            Assert.True(WaitFor(() => Position(acc, "rb2510") != null && Position(acc, "rb2510").Short.total == 1));
+            Step("rb2510");
+
+            Assert.True(WaitFor(() => Snap(DM.DataCenter.MonitorItemData.MonitorItemList).Any(m => m.MonitorItem.order.tradeAcc.Equals(acc) && m.MonitorItem.finished && m.MonitorItem.operating.Contains("持仓不足"))));
+            Assert.Equal(1, Position(acc, "rb2510").Short.total);
+        }
+
+        [Fact]
+        public void UnfilledOrdersAreSentAgainOrCancelledOnceTheirDelayHasPassed()
+        {
+            TradeAccountID acc = Login("SIM01:880001", "111111");
+            CodeID code = new CodeID("IF2509", ExchangePlace.CFFEX);
+            PlaceOrder far = Po(acc, code, Direct.Buy, PositionType.Open, OrderPriceType.LimitPrice, Tick("IF2509").lowerLimit, 2);
+            MonitorParam supplement = new MonitorParam() { enalbe = true, suplementOrder = true, supplementDelay = 1, suplementPriceOffset = 2 };
+
+            DM.ChuringTool.PlaceOrder(new List<PlaceOrder>() { far }, supplement);
+            Assert.True(WaitFor(() => Orders(acc).Any(o => o.clientOrderFlag == far.clientOrderFlag && o.status == OrderStatus.Unfilled)));
+            Thread.Sleep(1100);
+            Step("IF2509");
+            double ask = Tick("IF2509").bidAsks[0].ask;
+            Assert.True(WaitFor(() => Orders(acc).Any(o => o.clientOrderFlag == far.clientOrderFlag && o.status == OrderStatus.Cancelled)));
+            Assert.True(WaitFor(() => Orders(acc).Any(o => o.orderVolume == 2 && Math.Abs(o.price - ask - 2 * 0.2) < 1e-6)));
+
+            // The account's entrust assistant cancels any of its working orders.
+            PlaceOrder other = Po(acc, code, Direct.Buy, PositionType.Open, OrderPriceType.LimitPrice, Tick("IF2509").lowerLimit, 1);
+            DM.TradeAccountConfig.SetUserTradeParamsSetting(acc, new TradeSettingParam() { entrustAssistant = new EntrustAssistant() { enable = true, unfilledCancel = true, cancelDelay = 1 } });
+            try
+            {
+                DM.TradeCenterClr.ReqPlaceOrder(other);
+                Assert.True(WaitFor(() => Orders(acc).Any(o => o.clientOrderFlag == other.clientOrderFlag && o.status == OrderStatus.Unfilled)));
+                Thread.Sleep(1100);
+                Step("IF2509");
+                Assert.True(WaitFor(() => Orders(acc).Any(o => o.clientOrderFlag == other.clientOrderFlag && o.status == OrderStatus.Cancelled)));
+            }
+            finally
+            {
+                DM.TradeAccountConfig.SetUserTradeParamsSetting(acc, null);
+            }
+        }
+
+        [Fact]
         public void StrategyOpensOnItsTriggerAndCoversOnItsCoverCondition()
         {
             TradeAccountID acc = Login("SIM02:660002", "222222");
             PlaceOrder po = Po(acc, new CodeID("SR509", ExchangePlace.ZCE), Direct.Buy, PositionType.Open, OrderPriceType.AnyPrice, 0, 1);
             ConditionData now = new ConditionData() { condType = ConditionType.ConditionTime, greate = true, paramList = new List<ConditionParamValue>() { new ConditionParamValue() { type = ConditionParamType.DeviationValue, value = "0" } } };
             Func<ConditionType, ConditionData> twoTicks = t => new ConditionData() { condType = t, paramList = new List<ConditionParamValue>() { new ConditionParamValue() { type = ConditionParamType.DeviationValue, value = "2" } } };
-            ConditionData indicator = new ConditionData() { condType = ConditionType.CommonIndicatorTurnUp, paramList = new List<ConditionParamValue>() };
+            ConditionData risk = new ConditionData() { condType = ConditionType.CheckRiskByPrice, paramList = new List<ConditionParamValue>() };
 
-            Assert.False(DM.ModelTradingClr.PlaceTriggerOrderWithCoverStrategyBatch(new List<PlaceOrder>() { po }, new List<ConditionData>() { indicator }, null, null, null).Succcess);
+            Assert.False(DM.ModelTradingClr.PlaceTriggerOrderWithCoverStrategyBatch(new List<PlaceOrder>() { po }, new List<ConditionData>() { risk }, null, null, null).Succcess);
             Assert.True(DM.ModelTradingClr.PlaceTriggerOrderWithCoverStrategyBatch(new List<PlaceOrder>() { po }, new List<ConditionData>() { now }, null,
                 new List<ConditionData>() { twoTicks(ConditionType.PointRising), twoTicks(ConditionType.PointFalling) }, null).Succcess);
             Assert.True(WaitFor(() => Snap(DM.DataCenter.ModelTradeData.ModelTradingDataEntityList).Any(s => s.ModelTradingData.code == "SR509" && s.ModelTradingData.status == ModelTradingStatus.kModelTradingTracking)));
@@ -398,6 +465,33 @@ namespace SELREREX.Tests
 
             Assert.True(WaitFor(() => Snap(DM.DataCenter.ModelTradeData.ModelTradingDataEntityList).Any(s => s.ModelTradingData.code == "SR509" && s.ModelTradingData.status == ModelTradingStatus.Stopped)));
             Assert.True(WaitFor(() => Position(acc, "SR509") == null));
+        }
+
+        [Fact]
+        public void StrategyMacdAndKdConditionsAreComparedAsGreateSays()
+        {
+            TradeAccountID acc = Login("SIM01:880002", "111111");
+            for (int i = 0; i < 12; i++)
+            {
+                Step("m2509");
+            }
+            Func<ConditionType, ConditionParamType, string, bool, List<ConditionData>> when = (t, p, v, greate) => new List<ConditionData>() { new ConditionData() { condType = t, greate = greate,
+                paramList = new List<ConditionParamValue>() { new ConditionParamValue() { type = ConditionParamType.DeviationValue, value = "0" }, new ConditionParamValue() { type = p, value = v } } } };
+            Func<string, List<ModelTradingData>> of = code => Snap(DM.DataCenter.ModelTradeData.ModelTradingDataEntityList).Select(e => e.ModelTradingData).Where(s => s.tradeAccId.Equals(acc) && s.code == code).ToList();
+
+            // Each pair asks for a value at least and at most the same line.
+            foreach (bool greate in new[] { true, false })
+            {
+                Assert.True(DM.ModelTradingClr.PlaceTriggerOrderWithCoverStrategyBatch(new List<PlaceOrder>() { Po(acc, new CodeID("m2509", ExchangePlace.DCE), Direct.Buy, PositionType.Open, OrderPriceType.AnyPrice, 0, 1) },
+                    when(ConditionType.PrevKLineMacdBarValue, ConditionParamType.CurrMacdBarValueNum, "0", greate), null, null, null).Succcess);
+                Assert.True(DM.ModelTradingClr.PlaceTriggerOrderWithCoverStrategyBatch(new List<PlaceOrder>() { Po(acc, new CodeID("rb2510", ExchangePlace.SHFE), Direct.Buy, PositionType.Open, OrderPriceType.AnyPrice, 0, 1) },
+                    when(ConditionType.PrevKLineAndPreKLineKdIndicators, ConditionParamType.UpKdIndicatorsJ, "50", greate), null, null, null).Succcess);
+            }
+
+            // The one of each pair that holds opens at once and is done; the other waits.
+            Assert.True(WaitFor(() => new[] { "m2509", "rb2510" }.All(c => of(c).Count(s => s.status == ModelTradingStatus.Stopped) == 1
+                && of(c).Count(s => s.status == ModelTradingStatus.kModelTradingOpening) == 1)));
+            of("m2509").Concat(of("rb2510")).Where(s => s.status == ModelTradingStatus.kModelTradingOpening).ToList().ForEach(s => DM.ModelTradingClr.CancelByStrategyId(s.strategyId));
         }
 
         [Fact]
