@@ -1,4 +1,4 @@
-﻿namespace SELREREX.TradePeak.ViewModels
+namespace SELREREX.TradePeak.ViewModels
 {
     /// <summary>
     /// The linkage groups a module can join.
