@@ -357,8 +357,6 @@ namespace NativeBll
             double d = first == null ? 0 : Number(first.value);
             Func<double, double> level = x => first != null && first.type == ConditionParamType.DeviationPercent ? x * (1 + d) : x + d;
             Func<double, double, bool> compare = (v, lv) => c.Data.greate ? v >= lv : v <= lv;
-            List<KLine> bars = Minutes(q);
-            KLine prev = bars.Count >= 2 ? bars[bars.Count - 2] : new KLine();
             switch (c.Data.condType)
             {
                 case ConditionType.TriggerPrice:
@@ -386,12 +384,6 @@ namespace NativeBll
                     }
                     c.Since = c.Since == DateTime.MinValue ? now : c.Since;
                     return (now - c.Since).TotalSeconds >= Math.Max(Param(c.Data, ConditionParamType.SecondValue), Param(c.Data, ConditionParamType.Second));
-                case ConditionType.PrevKLineCompareySOrXS:
-                    return bars.Count >= 2 && compare(prev.close, level(line));
-                case ConditionType.PrevKLineComparePrevPrevKLine:
-                    return bars.Count >= 3 && compare(prev.close, level(bars[bars.Count - 3].close));
-                case ConditionType.PrevKLineVolCompareThreshold:
-                    return bars.Count >= 2 && compare(prev.vol, d);
                 case ConditionType.RetraceDySoon:
                     // Against the position: a long retraces from its high, a short from its low.
                     bool isLong = s.Data.direct == Direct.Buy;
@@ -404,6 +396,19 @@ namespace NativeBll
                     return date != null && DateTime.TryParse(date.value, out at) && now >= at;
                 case ConditionType.ConditionTime:
                     return (now - c.Registered).TotalSeconds >= d;
+            }
+
+            // The rest read the minute bars, which only they build.
+            List<KLine> bars = Minutes(q);
+            KLine prev = bars.Count >= 2 ? bars[bars.Count - 2] : new KLine();
+            switch (c.Data.condType)
+            {
+                case ConditionType.PrevKLineCompareySOrXS:
+                    return bars.Count >= 2 && compare(prev.close, level(line));
+                case ConditionType.PrevKLineComparePrevPrevKLine:
+                    return bars.Count >= 3 && compare(prev.close, level(bars[bars.Count - 3].close));
+                case ConditionType.PrevKLineVolCompareThreshold:
+                    return bars.Count >= 2 && compare(prev.vol, d);
                 case ConditionType.PrevKLineMacdBarValue:
                     // The bar value of the current bar, or with PrevMacdBarValueNum of the previous one.
                     int back = second != null && second.type == ConditionParamType.PrevMacdBarValueNum ? 2 : 1;
