@@ -74,9 +74,9 @@ namespace SELREREX.TradePeak.Entity
         /// <returns>浅表副本</returns>
         public object Clone()
         {
-            // The copy shares the same TradeUser instance and carries only IsChecked; Password,
-            // Info and MultipleForUser start empty or zero.
-            return new TradeUserEntity(TradeUser) { IsChecked = isChecked };
+            // The copy shares the same TradeUser instance and carries IsChecked, Password,
+            // Info and MultipleForUser.
+            return new TradeUserEntity(TradeUser) { IsChecked = isChecked, Password = password, Info = info, MultipleForUser = multipleForUser };
         }
 
         /// <summary>
