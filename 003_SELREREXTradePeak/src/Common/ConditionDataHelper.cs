@@ -429,7 +429,7 @@ namespace SELREREX.TradePeak.Common
                 ConditionData item2 = new ConditionData();
                 item2.paramList = new List<ConditionParamValue>();
                 item2.condType = item.ConditionData.condType;
-                // The greate flag starts from the entity's GreateText. For the two price-line
+                // The greate flag starts from the entity's GreateText. For the price-line
                 // comparison types it is overwritten below by which line parameter sits in slot 1.
                 item2.greate = item.GreateText;
                 ConditionParamValue item3 = new ConditionParamValue();
@@ -445,7 +445,7 @@ namespace SELREREX.TradePeak.Common
                     item3.type = ConditionParamType.DeviationPercent;
                     value = num.ToString();
                 }
-                else if (!item.DeviationText)
+                else if (!item.DeviationText && item3.type != ConditionParamType.DateTimeConditionType)
                 {
                     num = double.Parse(item.ConditionData.paramList[0].value) / 100.0;
                     item3.type = ConditionParamType.DeviationPercent;
@@ -461,7 +461,7 @@ namespace SELREREX.TradePeak.Common
                 // When CalcText is false, the deviation is sent negated. For example, a fraction
                 // of 0.05 becomes -0.05, and a raw value of 3 becomes -3. A zero deviation stays
                 // 0, printed as "0".
-                if (!item.CalcText)
+                if (!item.CalcText && item3.type != ConditionParamType.DateTimeConditionType)
                 {
                     double num2 = double.Parse(value) * -1.0;
                     item3.value = num2.ToString();
@@ -482,7 +482,7 @@ namespace SELREREX.TradePeak.Common
                     // ActiveGreatePriceLine sets greate to true and ActiveAllowPriceLine sets it
                     // to false. The parameter itself is not added to the list, so its value never
                     // reaches the engine.
-                    if (item.ConditionData.condType == ConditionType.CurrPriceCompareySOrXS)
+                    if (item.ConditionData.condType == ConditionType.CurrPriceCompareySOrXS || item.ConditionData.condType == ConditionType.PrevKLineCompareySOrXS)
                     {
                         if (item.ConditionData.paramList[1].type == ConditionParamType.ActiveGreatePriceLine)
                         {
