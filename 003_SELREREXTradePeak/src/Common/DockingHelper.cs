@@ -393,9 +393,9 @@ namespace SELREREX.TradePeak.Common
         /// </summary>
         public static void GetDockContentModuleItems(List<ModuleItem> moduleItems, Pane pane)
         {
-            // The foreach casts each item to DockableContent, so any other item type throws
+            // The foreach casts each item to ManagedContent, so any other item type throws
             // InvalidCastException.
-            foreach (DockableContent dockableContent in pane.Items)
+            foreach (ManagedContent dockableContent in pane.Items)
             {
                 GetDockContentModuleItems(moduleItems, dockableContent);
             }
@@ -472,7 +472,7 @@ namespace SELREREX.TradePeak.Common
         /// </summary>
         public static void GetAllManagedContent(Pane pane, ref List<ManagedContent> mcList)
         {
-            foreach (DockableContent managedContent in pane.Items)
+            foreach (ManagedContent managedContent in pane.Items)
             {
                 mcList.Add(managedContent);
             }
