@@ -63,7 +63,7 @@ namespace SELREREX.TradePeak.Common
             while ((zanshi = zanshi + 1) < CheckVersionTimes)
             {
                 CallResult cr = bll.CheckVersion(SysGlobals.PublicIP, string.Format("{0}", installedVersion), out bllUpdate);
-                if (cr.Succcess || !string.IsNullOrEmpty(bllUpdate.updateUrl))
+                if (cr.Succcess || (bllUpdate != null && !string.IsNullOrEmpty(bllUpdate.updateUrl)))
                 {
                     break;
                 }
