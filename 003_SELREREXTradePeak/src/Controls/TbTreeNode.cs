@@ -236,6 +236,10 @@ namespace SELREREX.TradePeak.Controls
                     ChildrenBase.Add(item);
                 }
             }
+            if (e.Action == NotifyCollectionChangedAction.Reset)
+            {
+                ChildrenBase.Clear();
+            }
             if (e.OldItems != null )
             {
                 foreach (TbTreeNodeBase item in e.OldItems)
