@@ -24,6 +24,7 @@ namespace SELREREX.TradePeak.Converter
             if (isEmptyString)
             {
                 emptyString = "0";
+                result = emptyString;
             }
 
             if (values.Length <= 0 || values[0] == null)
@@ -85,8 +86,8 @@ namespace SELREREX.TradePeak.Converter
                     }
                     else
                     {
-                        // Here values[0] must be a boxed decimal for this cast to succeed.
-                        result = ((decimal)values[0]).ToString(string.Format("N{0}", System.Math.Abs(pointCount)));
+                        // Here values[0] is converted to a decimal before formatting.
+                        result = System.Convert.ToDecimal(values[0]).ToString(string.Format("N{0}", System.Math.Abs(pointCount)));
                     }
                 }
             }
