@@ -26,7 +26,8 @@ namespace SELREREX.TradePeak.Converter
             {PlaceOrderPriceType.AppointPrice,"指定价"},
             {PlaceOrderPriceType.OpponentPrice,"对手价"},
             {PlaceOrderPriceType.RestingPrice,"挂单价"},
-            {PlaceOrderPriceType.MarketPrice,"市价"}
+            {PlaceOrderPriceType.MarketPrice,"市价"},
+            {PlaceOrderPriceType.UnknownType,string.Empty}
         };
 
         public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
