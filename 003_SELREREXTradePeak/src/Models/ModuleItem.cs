@@ -171,7 +171,9 @@ namespace SELREREX.TradePeak.Models
 
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            // Only ModuleClass, which Equals also compares: titles are renamed while the item
+            // is listed, and the hash must not change then.
+            return ModuleClass == null ? 0 : ModuleClass.GetHashCode();
         }
     }
 
