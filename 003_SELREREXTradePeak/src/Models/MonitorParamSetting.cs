@@ -521,6 +521,7 @@ namespace SELREREX.TradePeak.Models
         {
             RaisePropertyChanged("Bull_unfilledCancel");
             RaisePropertyChanged("Bull_cancelDelay");
+            RaisePropertyChanged("Bull_priceOffset");
             RaisePropertyChanged("Bull_offset");
             RaisePropertyChanged("Bull_stopProfit");
             RaisePropertyChanged("Bull_stopProfitPriceOffset");
@@ -541,6 +542,7 @@ namespace SELREREX.TradePeak.Models
         {
             RaisePropertyChanged("Bear_unfilledCancel");
             RaisePropertyChanged("Bear_cancelDelay");
+            RaisePropertyChanged("Bear_priceOffset");
             RaisePropertyChanged("Bear_offset");
             RaisePropertyChanged("Bear_stopProfit");
             RaisePropertyChanged("Bear_stopProfitPriceOffset");
