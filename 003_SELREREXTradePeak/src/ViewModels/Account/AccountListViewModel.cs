@@ -304,7 +304,7 @@ namespace SELREREX.TradePeak.ViewModels.Account
                 bool.TryParse(string.Format("{0}", list[1]), out isChecked);
                 foreach (TradeAccountInfo tradeAccountInfo in this.TradeAccountInfoList)
                 {
-                    if (tradeAccountInfo.TradeUserEntity.TradeUser.logInUser.Equals(userId))
+                    if (tradeAccountInfo.TradeUserEntity != null && tradeAccountInfo.TradeUserEntity.TradeUser.logInUser.Equals(userId))
                     {
                         tradeAccountInfo.TradeAccountEntity.IsChecked = isChecked;
                     }
