@@ -281,6 +281,7 @@ namespace SELREREX.TradePeak.ViewModels.Account
             accountregisterList = Serializer.XmlDeserializerFromFile<ObservableCollection<BankInfoEntity>>(SystemConfig.BankInfoFile);
             if (accountregisterList != null)
             {
+                FilterData();
                 if (accountregisterList.Count > 0)
                 {
                     selectBankInfoEntity = accountregisterList[0];
@@ -296,6 +297,7 @@ namespace SELREREX.TradePeak.ViewModels.Account
         }
         public override void Cleanup()
         {
+            DataManager.Instance.DataCenter.BankInfoData.BankInfoDataChanged -= BankInfoData_BankInfoDataChanged;
             base.Cleanup();
         }
 
