@@ -164,7 +164,7 @@ namespace SELREREX.TradePeak.ViewModels.Account
             Task task = new Task(() =>
             {
                 DataManager.Instance.TradeCenterClr.Logout(tradeUser.TradeUser.accountIndex);
-                InitLoadData();
+                Application.Current.Dispatcher.BeginInvoke(new Action(InitLoadData));
             });
             task.Start();
         }
