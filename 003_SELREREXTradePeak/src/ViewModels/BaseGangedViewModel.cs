@@ -116,9 +116,9 @@ namespace SELREREX.TradePeak.ViewModels
                         {
                             return GroupIds.Contains(id);
                         });
-                        // The check compares types, not instances, so messages from any instance
-                        // of the same class are ignored.
-                        if (gm.Sender.GetType() == this.GetType())
+                        // The check compares instances, so only messages sent by this model
+                        // itself are ignored.
+                        if (object.ReferenceEquals(gm.Sender, this))
                         { //如果消息发送者是自己,则不接收
                             return;
                         }
