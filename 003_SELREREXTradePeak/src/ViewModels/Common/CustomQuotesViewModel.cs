@@ -61,7 +61,7 @@ namespace SELREREX.TradePeak.ViewModels.Common
             set
             {
                 selectedCustomQuoteItem = value;
-                if (selectedCustomQuoteItem != null)
+                if (selectedCustomQuoteItem != null && selectedCustomQuoteItem.CodeList != null)
                 {
                     // The right-hand grid gets a fresh copy of CodeList, because CodeList itself
                     // raises no change notifications. A null selection keeps the previous grid
