@@ -237,9 +237,6 @@ namespace SELREREX.TradePeak.ViewModels.Common
                 }
 
                 xVisibleRange = value;
-                // Keeping SAMPLERANGE in step with the visible window makes later bar counts and
-                // padding use the user's current zoom width instead of the initial 200.
-                SAMPLERANGE = value;
                 RaisePropertyChanged("XVisibleRange");
             }
         }
@@ -594,9 +591,10 @@ namespace SELREREX.TradePeak.ViewModels.Common
                 switch (cse.SinceTimeType)
                 {
                     case TimeBigType.Day:     // 天
-                        // Round-trips through a date string to cut the time of day, so Day means
-                        // starting from today's midnight. cse.SinceTime is not used for days.
+                        // Round-trips through a date string to cut the time of day, then steps
+                        // back cse.SinceTime days from today's midnight.
                         DateTime.TryParse(lastTime.ToString("yyyy-MM-dd"), out lastTime);
+                        lastTime = lastTime.AddDays(-1 * cse.SinceTime);
                         break;
                     case TimeBigType.Week:    // 周
                         lastTime = lastTime.AddDays(-7 * cse.SinceTime);   
@@ -635,9 +633,7 @@ namespace SELREREX.TradePeak.ViewModels.Common
         /// <param name="tType">时间类型</param>
         private void InitCreateChart(TimeType tType)
         {
-            // Restores the default 200-bar window. XVisibleRange's setter copies every pan and
-            // zoom into SAMPLERANGE, so without this reset a new chart would inherit the previous
-            // chart's last window size.
+            // Restores the default 200-bar window for each new chart.
             SAMPLERANGE = new IndexRange(0, CONSTSAMPLE);
             // Series are rebuilt rather than reused because tick mode draws a close-price line
             // with XyDataSeries, while other timeframes draw candles with OhlcDataSeries. OnKline
@@ -918,8 +914,7 @@ namespace SELREREX.TradePeak.ViewModels.Common
         {
             int maxIndex = 0;
             // Zooming out is limited to the larger of the loaded bar count and SAMPLERANGE.Max.
-            // Because SAMPLERANGE follows XVisibleRange, the Max < maxIndex check passes only when
-            // the loaded bar count exceeds the window's Max.
+            // SAMPLERANGE stays at the default window, so zooming out can always reach its Max.
             maxIndex = (MaxTickCount < SAMPLERANGE.Max) ? SAMPLERANGE.Max : MaxTickCount; // 如果推送数据小于画图范围
             if (XVisibleRange.Max < maxIndex)
             {
