@@ -52,6 +52,8 @@ namespace SELREREX.TradePeak.ViewModels.Common
                 Application.Current.Dispatcher.BeginInvoke(new Action(
                         () =>
                         {
+                            if (marketDetailsVm.callbackDealList != this)
+                                return;
                             marketDetailsVm.OnDealLists(datas);
                         }));
             }
@@ -185,14 +187,14 @@ namespace SELREREX.TradePeak.ViewModels.Common
             Application.Current.Dispatcher.BeginInvoke(new Action(
                    () =>
                    {
-                       // Updates are ignored until an initial depth quote exists, because matching
-                       // uses the current entity's contract code.
-                       if (currentTickEntity == null || currentTickEntity.Tick == null)
+                       // Updates are ignored while no contract code is set, because matching
+                       // uses the current contract code.
+                       if (string.IsNullOrEmpty(CurCodeID.code))
                            return;
                        foreach (TickDeepLevelEntity tickEntity in e.TickEntitys)
                        {
                            CodeID codeId = tickEntity.Tick.codeId;
-                           if (codeId.code.Equals(currentTickEntity.Tick.codeId.code))
+                           if (codeId.code.Equals(CurCodeID.code))
                            {
                                CurrentTickEntity = tickEntity;
                                // Only the first entity for this contract in the batch is applied.
