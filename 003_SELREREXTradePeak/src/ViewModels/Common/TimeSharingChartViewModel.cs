@@ -497,11 +497,13 @@ namespace SELREREX.TradePeak.ViewModels.Common
                 tooltip.AvgPrice = tale.avgPrice;
                 tooltip.Volume = tale.volume;
                 tooltip.OpenInt = tale.openInt;
-                 // This writes the hovered price into the shared tick's last price, so Fluctuation
-                 // and FluctuationSpread below are read after that change.
+                 // This briefly writes the hovered price into the shared tick's last price, so Fluctuation
+                 // and FluctuationSpread below are read after that change; the live price is then put back.
+                 var liveLast = TickEntity.Tick.last;
                  TickEntity.Tick.last = tale.price;
                 tooltip.Fluctuation = TickEntity.Fluctuation;
                 tooltip.FluctuationSpread= TickEntity.FluctuationSpread;
+                TickEntity.Tick.last = liveLast;
                 ToolTipObj = tooltip;
             }
 
