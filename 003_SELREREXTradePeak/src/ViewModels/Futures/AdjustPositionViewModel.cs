@@ -610,7 +610,8 @@ namespace SELREREX.TradePeak.ViewModels.Futures
         /// <param name="isRemove"></param>
         private void RefreshPositionData(PositionSizeEntity pse, bool isRemove)
         {
-            bool bln = FilterPositionHandler(pse);
+            bool bln = FilterPositionHandler(pse) && FilterPositionWithoutCodeID(pse)
+                && !ContractPropertyList.Any(c => !c.IsChecked && c.ContractProperty.codeId.code.Equals(pse.PositionSizeInfo.codeId.code));
             bool isExist = false;
 
             for (int i = 0; i < PositionSizeList.Count; i++)
@@ -723,12 +724,15 @@ namespace SELREREX.TradePeak.ViewModels.Futures
 
                     if (!isMatch)
                     {
-                        // Contracts added here come in ticked but are not put into
-                        // selectedCPEntityList, so their positions stay hidden until the selection
-                        // is rebuilt.
+                        // Contracts added here come in ticked and are put into
+                        // selectedCPEntityList, so their positions stay shown when filtered.
                         ContractPropertyEntity cpe = DataManager.Instance.DataCenter.ContractPropertyData.GetContractPropertyEntity(pse.PositionSizeInfo.codeId.code);
                         cpe.IsChecked = true;
                         ContractPropertyList.Add(cpe);
+                        if (!selectedCPEntityList.Contains(cpe))
+                        {
+                            selectedCPEntityList.Add(cpe);
+                        }
                     }
                 }
             }
@@ -782,6 +786,7 @@ namespace SELREREX.TradePeak.ViewModels.Futures
             // The whole collection is replaced so the grid binds to the new filtered list in one
             // change.
             PositionSizeList = psList;
+            UpdateSummaries(psList.ToList());
 
             return psList.ToList();
         }
