@@ -1182,13 +1182,18 @@ namespace SELREREX.TradePeak.ViewModels.Futures
             {
                 return;
             }
+            // The trigger is set against the contract's last price, so it needs a loaded tick.
+            if (CurrentTickEntity == null)
+            {
+                ClientMessage.ShowMessage(string.Format("触发单失败: {0}", "没有行情数据"));
+                return;
+            }
 
             List<PlaceOrder> poList = CalcTriggerPlaceOrder(direct);
             if (!IsShowConfirmOrderDialog)
             {
                 MonitorParamEntity mpe = (TriggerPoEntity.PO.detail.direct == FutureBiz.Direct.Buy) ? PoMonitorParams.BullMonitorParam : PoMonitorParams.BearMonitorParam;
-                // The last price of the current tick is passed as the reference for the trigger,
-                // so this needs a tick to have been loaded for the contract.
+                // The last price of the current tick is passed as the reference for the trigger.
                 DataManager.Instance.ChuringTool.PlaceConditionOrder(poList, TriggerPoEntity.TriggerPrice, CurrentTickEntity.Tick.last, mpe.MonitorParam);
                 DataManager.Instance.DataCenter.OrderData.SetPlaceOrderList(poList);
             }
