@@ -1607,6 +1607,11 @@ namespace SELREREX.TradePeak.ViewModels.Futures
                 // Only the first order's contract and direction are used to build the trigger
                 // condition for the whole batch.
                 TickDeepLevelEntity priceTickEntity = DataManager.Instance.DataCenter.MarketDataDeepLevelData.GeTickDeepLevelEntity(poList[0].detail.codeId.code);
+                if (priceTickEntity == null)
+                {
+                    ClientMessage.ShowMessage(string.Format("触发单失败: {0}", "没有行情数据"));
+                    return;
+                }
                 Direct direct = poList[0].detail.direct;
 
                 ConditionData conditionData = new ConditionData();
@@ -2045,7 +2050,10 @@ namespace SELREREX.TradePeak.ViewModels.Futures
                 {
                     return;
                 }
-                ratio = float.Parse(AdjustPositionParams.AdjustOffset);
+                if (!float.TryParse(AdjustPositionParams.AdjustOffset, out ratio))
+                {
+                    return;
+                }
             }
 
             if (ratio.Equals(0))
