@@ -523,11 +523,14 @@ namespace SELREREX.TradePeak.ViewModels.Futures
                     if (!isExists)
                     {
                         ContractPropertyEntity cpe = DataManager.Instance.DataCenter.ContractPropertyData.GetContractPropertyEntity(oe.Order.codeId.code);
-                        // Newly seen contracts arrive checked but are not added to
-                        // selectedCPEntityList, so their orders stay hidden until the user changes
-                        // the contract selection.
+                        // Newly seen contracts arrive checked and are added to
+                        // selectedCPEntityList, so their orders pass the contract filter.
                         cpe.IsChecked = true;
                         ContractPropertyList.Add(cpe);
+                        if (!selectedCPEntityList.Contains(cpe))
+                        {
+                            selectedCPEntityList.Add(cpe);
+                        }
                     }
                 }
             }
@@ -546,6 +549,7 @@ namespace SELREREX.TradePeak.ViewModels.Futures
                 var tradeAccountEntity = (TradeAccountEntity)e.TradeAccountEntity.Clone();
                 tradeAccountEntity.IsChecked = true;
                 RefreshTradeAccountData(tradeAccountEntity, e.Action == DataCollectionChangedAction.Remove);
+                CheckTradeAccountCmdExecute();
             }));
         }
         private void OrderData_OrderDataChanged(object sender, OrderDataArgs e)
