@@ -999,6 +999,7 @@ namespace SELREREX.TradePeak.ViewModels.Futures
             if (QuoteSelectedTick == null && MulItems == null)
                 return;
             List<CodeID> ccs = new List<CodeID>();
+            if (MulItems != null)
             foreach (Object item in MulItems)
             {
                 TickDeepLevelEntity tde = item as TickDeepLevelEntity;
