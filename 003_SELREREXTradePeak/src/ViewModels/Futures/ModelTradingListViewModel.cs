@@ -169,7 +169,10 @@ namespace SELREREX.TradePeak.ViewModels.Futures
         /// <param name="mtde"></param>
         private void RefreshModelTradingDataEntityData(ModelTradingDataEntity mtde, bool isRemove)
         {
-            FilterHandler(mtde);
+            if (!FilterHandler(mtde))
+            {
+                return;
+            }
             bool isUpdated = false;
             // Rows are matched by strategyId. An existing entity gets its ModelTradingData
             // replaced in place rather than the row object swapped, so the grid row and its
