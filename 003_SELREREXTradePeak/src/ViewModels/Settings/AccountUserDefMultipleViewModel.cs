@@ -158,8 +158,8 @@ namespace SELREREX.TradePeak.ViewModels.Settings
             {
                 tradeAccountList = LoadTradeAccData();
                 // Only accounts are reloaded; users and channels keep the lists from the last
-                // LoadData, and multiples are not re-read from config.
-                InitTradeAccDefMultipleData(false);
+                // LoadData, and multiples are re-read from config.
+                InitTradeAccDefMultipleData();
             }));
         }
 
