@@ -303,8 +303,12 @@ namespace SELREREX.TradePeak.ViewModels.Settings
         /// </summary>
         private void SelectedHistoryFileExecute(String selPath)
         {
-            // Changes the path of the sound object currently selected, not a copy; this throws if
-            // no sound has been selected yet.
+            // Changes the path of the sound object currently selected, not a copy; nothing happens
+            // if no sound has been selected yet.
+            if (CurrentSound == null)
+            {
+                return;
+            }
             CurrentSound.Path = selPath;
         }
     }
