@@ -257,7 +257,7 @@ namespace SELREREX.TradePeak.ViewModels.Settings
             // their earlier contents.
             Application.Current.Dispatcher.BeginInvoke(new Action(() => {
                 tradeAccountList = LoadTradeAccData();
-                InitTradeAccDefMultipleData(false);
+                InitTradeAccDefMultipleData(true);
             }));
 
         }
