@@ -73,6 +73,7 @@ namespace SELREREX.TradePeak.Views.Common
             if (dialog.ShowDialog() != true)
             {
                 e.Cancel = true;
+                stdEnd.Stop();
                 return;
             }
         }
