@@ -94,9 +94,13 @@ namespace SELREREX.TradePeak.Views.Common
                     uc = new AddCustomQuotes((Models.CustomQuoteItem)parameters[0], (System.Collections.ObjectModel.ObservableCollection<Models.CustomQuoteItem>)parameters[1],parameters[2]);
                     window = ClientHelper.CreateBaseWindow(Parent, uc, 300, 150, true, false, true);
 
-                    if (!dicWindow.ContainsKey(ViewName.AddCustomQuotes))
+                    if (dicWindow.ContainsKey(ViewName.AddCustomQuotes))
                     {
                         dicWindow[ViewName.AddCustomQuotes] = window;
+                    }
+                    else
+                    {
+                        dicWindow.Add(ViewName.AddCustomQuotes, window);
                     }
 
                     break;
