@@ -245,6 +245,11 @@ namespace SELREREX.TradePeak.Views.Common
                     toolBar = new MainToolbar();
                     Grid tempGrid = new Grid() { Margin=new Thickness{ Right=10} };
                     tempGrid.Children.Add(toolBar);
+                    Panel oldPanel = ggp.Parent as Panel;
+                    if (oldPanel != null)
+                    {
+                        oldPanel.Children.Remove(ggp);
+                    }
                     tempGrid.Children.Add(ggp);
                     ggp.DataContext = DataContext;
                     Window window = Window.GetWindow(this);
