@@ -40,6 +40,19 @@ namespace SELREREX.TradePeak.Views.Futures
         {
             // Rebuilds every tab from SysGlobals.CustomQuoteList whenever a RefreshCustomQuote
             // message is received.
+            foreach (object item in tabControl.Items)
+            {
+                TabItem ti = item as TabItem;
+                FuturesQuotes old = ti == null ? null : ti.Content as FuturesQuotes;
+                if (old != null && this.ViewModel != null)
+                {
+                    this.ViewModel.SubGangedViewModelList.Remove(old.ViewModel);
+                }
+                if (old != null)
+                {
+                    old.ViewModel.Cleanup();
+                }
+            }
             tabControl.Items.Clear();
             LoadCustomQuotes();
         }
