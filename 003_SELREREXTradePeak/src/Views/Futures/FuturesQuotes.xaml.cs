@@ -744,7 +744,7 @@ namespace SELREREX.TradePeak.Views.Futures
                     TickDeepLevelEntity tmpTarget = dgQuote.Items[i] as TickDeepLevelEntity;
                     tmpTarget.Index = i;
                 }
-                selectedItem.Index = targetIndex + 1;
+                selectedItem.Index = targetIndex;
 
             }
 
