@@ -143,19 +143,19 @@ namespace SELREREX.TradePeak.Views.Futures
         case ViewName.AccountUserDefMultiple:
 
           uc = new AccountUserDefMultiple();
-          // The window is stored under ChangeTradePwd, not AccountUserDefMultiple, so
-          // HideWindows(AccountUserDefMultiple) finds nothing to close.
+          // The window is stored under AccountUserDefMultiple, so
+          // HideWindows(AccountUserDefMultiple) closes it.
           window = ClientHelper.CreateBaseWindow(this, uc, 600, 460, true, false, true);
           window.ResizeMode = System.Windows.ResizeMode.NoResize;
           // A later window of the same name replaces the earlier entry, so HideWindows only ever
           // closes the most recent one.
-          if (dicWindow.ContainsKey(ViewName.ChangeTradePwd))
+          if (dicWindow.ContainsKey(ViewName.AccountUserDefMultiple))
           {
-            dicWindow[ViewName.ChangeTradePwd] = window;
+            dicWindow[ViewName.AccountUserDefMultiple] = window;
           }
           else
           {
-            dicWindow.Add(ViewName.ChangeTradePwd, window);
+            dicWindow.Add(ViewName.AccountUserDefMultiple, window);
           }
           break;
 
