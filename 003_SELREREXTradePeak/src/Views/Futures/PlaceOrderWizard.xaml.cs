@@ -293,6 +293,10 @@ namespace SELREREX.TradePeak.Views.Futures
                 {
                     panelOffset.IsOpen = false;
                 }
+                if (panelPoPriceMarket.IsOpen)
+                {
+                    panelPoPriceMarket.IsOpen = false;
+                }
 
             panelTriggerPoType.Visibility = Visibility.Collapsed;
             if (popupTriggerPo.IsOpen)
@@ -424,10 +428,12 @@ namespace SELREREX.TradePeak.Views.Futures
             {
                 case PlaceOrderPriceType.AppointPrice:
                     HiddenPopupPanel(panelPoPrice);
+                    HiddenPopupPanel(panelPoPriceMarket);
                     ShowPopupPanel(panelPoPriceInput, sender);
                     break;
                 case PlaceOrderPriceType.OpponentPrice:
                     HiddenPopupPanel(panelPoPriceInput);
+                    HiddenPopupPanel(panelPoPriceMarket);
                     ShowPopupPanel(panelPoPrice, sender);
 
                     SetUIByPoDirect();
