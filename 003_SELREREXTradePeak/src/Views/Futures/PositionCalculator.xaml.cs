@@ -75,11 +75,11 @@ namespace SELREREX.TradePeak.Views.Futures
         string sNum = num.Text;
         double.TryParse(sNum, out dNumber);
         // Zero or unparsable capital gives a lever of "0.000" instead of a division by zero.
-        if (dHeight != 0)
+        if (dHeight != 0 && ViewModel.CurrentTickEntity != null)
           ViewModel.PositionCalculatorEntity.Lever = (ViewModel.CurrentContractPropertyEntity.ContractProperty.nContractUnit * ViewModel.CurrentTickEntity.Tick.last * dNumber / dHeight).ToString("f3");
         else
           ViewModel.PositionCalculatorEntity.Lever = 0.ToString("f3");
-        ViewModel.MarketValue = ViewModel.CurrentContractPropertyEntity.ContractProperty.nContractUnit * ViewModel.CurrentTickEntity.Tick.last * dNumber;
+        ViewModel.MarketValue = ViewModel.CurrentTickEntity != null ? ViewModel.CurrentContractPropertyEntity.ContractProperty.nContractUnit * ViewModel.CurrentTickEntity.Tick.last * dNumber : 0;
       }
       // Writing lever.Text raises LeverToNum_Changed, which writes num.Text back. The loop stops
       // only because assigning unchanged text does not raise TextChanged.
@@ -112,8 +112,8 @@ namespace SELREREX.TradePeak.Views.Futures
           ViewModel.PositionCalculatorEntity.Number = 0.ToString("f3");
         double dNum = 0;
         double.TryParse(ViewModel.PositionCalculatorEntity.Number, out dNum);
-        // The CurrentTickEntity null check above does not cover this line.
-        ViewModel.MarketValue = ViewModel.CurrentContractPropertyEntity.ContractProperty.nContractUnit * ViewModel.CurrentTickEntity.Tick.last * dNum;
+        // Without a current tick the market value is 0.
+        ViewModel.MarketValue = ViewModel.CurrentTickEntity != null ? ViewModel.CurrentContractPropertyEntity.ContractProperty.nContractUnit * ViewModel.CurrentTickEntity.Tick.last * dNum : 0;
       }
       num.Text = ViewModel.PositionCalculatorEntity.Number;     
     }
@@ -146,7 +146,7 @@ namespace SELREREX.TradePeak.Views.Futures
           ViewModel.PositionCalculatorEntity.Number = 0.ToString("f3");
         num.Text = ViewModel.PositionCalculatorEntity.Number;
         double.TryParse(ViewModel.PositionCalculatorEntity.Number, out dMum);
-        ViewModel.MarketValue = ViewModel.CurrentContractPropertyEntity.ContractProperty.nContractUnit * ViewModel.CurrentTickEntity.Tick.last * dMum;
+        ViewModel.MarketValue = ViewModel.CurrentTickEntity != null ? ViewModel.CurrentContractPropertyEntity.ContractProperty.nContractUnit * ViewModel.CurrentTickEntity.Tick.last * dMum : 0;
       }
       else
       {        
@@ -154,13 +154,13 @@ namespace SELREREX.TradePeak.Views.Futures
         double.TryParse(ViewModel.PositionCalculatorEntity.Capital, out dCapital);
         sNum = num.Text;
         double.TryParse(sNum, out dMum);
-        if (dCapital != 0)
+        if (dCapital != 0 && ViewModel.CurrentTickEntity != null)
           ViewModel.PositionCalculatorEntity.Lever = (ViewModel.CurrentContractPropertyEntity.ContractProperty.nContractUnit * ViewModel.CurrentTickEntity.Tick.last * dMum / dCapital).ToString("f3");
         else
           ViewModel.PositionCalculatorEntity.Lever = 0.ToString("f3");
       }
       // This runs for both rules. On the lever path, dMum holds the parsed lot count.
-      ViewModel.MarketValue = ViewModel.CurrentContractPropertyEntity.ContractProperty.nContractUnit * ViewModel.CurrentTickEntity.Tick.last * dMum;
+      ViewModel.MarketValue = ViewModel.CurrentTickEntity != null ? ViewModel.CurrentContractPropertyEntity.ContractProperty.nContractUnit * ViewModel.CurrentTickEntity.Tick.last * dMum : 0;
       lever.Text = ViewModel.PositionCalculatorEntity.Lever;     
     }
     #endregion
