@@ -304,9 +304,13 @@ namespace SELREREX.TradePeak.Views.Futures
                         {
                             usercontrol = new CoverPosition(parameters[0] as PositionSizeEntity);
                             window = ClientHelper.CreateBaseWindow(this, usercontrol, 400, 360, true, false, true);
-                            if (!dicWindow.ContainsKey(ViewName.CoverPosition))
+                            if (dicWindow.ContainsKey(ViewName.CoverPosition))
                             {
                                 dicWindow[ViewName.CoverPosition] = window;
+                            }
+                            else
+                            {
+                                dicWindow.Add(ViewName.CoverPosition, window);
                             }
                         }
                     }
