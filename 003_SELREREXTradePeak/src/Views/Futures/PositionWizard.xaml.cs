@@ -355,12 +355,8 @@ namespace SELREREX.TradePeak.Views.Futures
             // Formatting first turns a null Text into an empty string. That fails to parse and
             // yields 0.
             float.TryParse(string.Format("{0}", ratioString), out ratio);
-            // Zero or unparsable text returns early, so IRRatio keeps its previous value instead
-            // of being cleared.
-            if (ratio.Equals(0f)) return;
-            // The value is a percentage, and reduce gives it a negative sign. For example, "5" in
-            // increase gives 0.05, and "5" in reduce gives -0.05.
-            ratio = isInCreate ? ratio / 100f : ratio / -100f;
+            // Zero or unparsable text clears IRRatio. The view model keeps the typed percentage;
+            // its own SetRatio turns it into a signed fraction for the chosen action.
             ViewModel.IRRatio = ratio;
         }
         #endregion 
