@@ -98,13 +98,13 @@ namespace SELREREX.TradePeak.Views.Futures
                     baseWindow = ClientHelper.CreateBaseWindow(this, baseUserControl, 600, 460, true, false, true);
                     // Fixed 600 by 460 dialog.
                     baseWindow.ResizeMode = ResizeMode.NoResize;
-                    if (dicWindow.ContainsKey(ViewName.ChangeTradePwd))
+                    if (dicWindow.ContainsKey(ViewName.AccountUserDefMultiple))
                     {
-                        dicWindow[ViewName.ChangeTradePwd] = baseWindow;
+                        dicWindow[ViewName.AccountUserDefMultiple] = baseWindow;
                     }
                     else
                     {
-                        dicWindow.Add(ViewName.ChangeTradePwd, baseWindow);
+                        dicWindow.Add(ViewName.AccountUserDefMultiple, baseWindow);
                     }
                     break;
                 case ViewName.ConfirmPlaceOrder:
