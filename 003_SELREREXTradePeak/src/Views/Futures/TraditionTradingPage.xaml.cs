@@ -46,7 +46,7 @@ namespace SELREREX.TradePeak.Views.Futures
             var triggerPlaceOrder = DockingHelper.GetRestoredResizingPanelByContent(DockingManager, dcTriggerPlaceOrder);
             // When both order-entry contents share one resizing panel, that panel gets 650 if
             // either one shows assistant settings, otherwise 340.
-            if (quickPlaceOrder == triggerPlaceOrder)
+            if (quickPlaceOrder != null && quickPlaceOrder == triggerPlaceOrder)
             {
                 width = UcQuickPlaceOrder.ViewModel.ShowAssistantSetting || UcTriggerPlaceOrder.ViewModel.ShowAssistantSetting ? 650 : 340;
                 AvalonDock.ResizingPanel.SetResizeWidth(quickPlaceOrder, new GridLength(width));
