@@ -734,9 +734,9 @@ namespace SELREREX.TradePeak.Views
             List<ManagedContent> managedContents = new List<ManagedContent>();
             foreach (DocumentContent doc in documents)
             {
-                // The isLock value is copied straight into AllowDrag and AllowDrop on every tab,
+                // The inverse of isLock is copied into AllowDrag and AllowDrop on every tab,
                 // module and container pane of each page.
-                doc.AllowDrag = isLock;
+                doc.AllowDrag = !isLock;
 
                 var currentPageDockingManager = DockingHelper.FindCurrentPageDockingManager(doc);
                 if (currentPageDockingManager == null)
@@ -748,10 +748,10 @@ namespace SELREREX.TradePeak.Views
                 DockingHelper.GetAllManagedContent(currentPageDockingManager, ref managedContents);
                 foreach (var item in managedContents)
                 {
-                    item.AllowDrag = isLock;
+                    item.AllowDrag = !isLock;
                     if (item.ContainerPane != null)
                     {
-                        item.ContainerPane.AllowDrop = isLock;
+                        item.ContainerPane.AllowDrop = !isLock;
                     }
                 }
             }
