@@ -97,6 +97,8 @@ namespace SELREREX.TradePeak.Service.Futures
                     // contract seen for a type sets its Category and Exch.
                     categoryID = ContractPropertyEntity.GetCodeType(cid.code);//合约大类 用作顶部合约列表及搜索
 
+                    lock (categoryList)
+                    {
                     if (!CategoryList.ContainsKey(categoryID))
                     {
                         item = new CategoryEntity
@@ -106,6 +108,7 @@ namespace SELREREX.TradePeak.Service.Futures
                             Exch = contractPropertyEntity.ContractProperty.codeId.exch
                         };
                         CategoryList.Add(categoryID, item);
+                    }
                     }
 
 
