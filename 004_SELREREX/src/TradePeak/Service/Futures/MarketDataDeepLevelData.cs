@@ -50,12 +50,14 @@ namespace SELREREX.TradePeak.Service.Futures
                 {
                     // An empty code leaves codetype and entity as set by the previous item, so
                     // such an item is filed under that item's type and contract property. If the
-                    // first item has an empty code, entity is still null and the next line throws.
+                    // first item has an empty code, entity is still null and the item is skipped.
                     if (!string.IsNullOrEmpty(item.codeId.code))
                     {
                         codetype = Entity.ContractPropertyEntity.GetCodeType(item.codeId.code);
                         entity = new Entity.ContractPropertyEntity(item);
                     }
+                    if (entity == null)
+                        continue;
                     var tickDeepLevel = new CppBllWrapper.FutureBiz.TickDeepLevel() { codeId = entity.ContractProperty.codeId };
                     var tickEntity = new Entity.TickDeepLevelEntity(tickDeepLevel, entity);
                     tickEntity.CodeType = codetype;
@@ -173,14 +175,17 @@ namespace SELREREX.TradePeak.Service.Futures
         }
 
         /// <summary>
-        /// Reads without taking the lock that the Add methods hold.
+        /// Reads under the same lock that the Add methods hold.
         /// </summary>
         public Entity.TickDeepLevelEntity GeTickDeepLevelEntity(string code)
         {
             if (string.IsNullOrEmpty(code)) return null;
             Entity.TickDeepLevelEntity entity = null;
-            if (codeDics.ContainsKey(code))
-                entity = codeDics[code];
+            lock (codeDics)
+            {
+                if (codeDics.ContainsKey(code))
+                    entity = codeDics[code];
+            }
             return entity;
         }
     }
