@@ -82,6 +82,12 @@ namespace SELREREX.Updater
                 return;
             }
 
+            if (e.Error != null)
+            {
+                MessageBox.Show(string.Format("下载文件失败！{0} ", _updateInfo.DownloadURL), Title);
+                Environment.Exit(0);
+            }
+
             if (_updateInfo.IsAutoRestartWhenUpdated)
             {
                 RunMainApplication();
@@ -124,6 +130,10 @@ namespace SELREREX.Updater
                                 process.Kill();
                             }
                         } 
+                        else
+                        {
+                            return;
+                        }
 
                     }
                 }
@@ -143,6 +153,7 @@ namespace SELREREX.Updater
                     }
                     catch
                     {
+                        if (trytime >= 100) throw;
                         System.Threading.Thread.Sleep(TimeSpan.FromMilliseconds(100));
                     }
                 }
