@@ -174,7 +174,7 @@ namespace SELREREX.Updater
                 {
                     if (webResponse.Headers["Location"] != null)
                     {
-                        string real = webResponse.Headers["Location"];
+                        string real = new Uri(downloadUri, webResponse.Headers["Location"]).AbsoluteUri;
                         fileName = GetFileName(real);
                         return fileName;
                     }
