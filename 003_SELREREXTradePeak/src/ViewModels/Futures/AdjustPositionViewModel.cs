@@ -256,7 +256,7 @@ namespace SELREREX.TradePeak.ViewModels.Futures
                 {
                     // Only accounts whose login user matches the group header are ticked, so the
                     // group checkbox affects that one group.
-                    if (tradeAccountInfo.TradeUserEntity.TradeUser.logInUser.Equals(logUser))
+                    if (tradeAccountInfo.TradeUserEntity != null && tradeAccountInfo.TradeUserEntity.TradeUser.logInUser.Equals(logUser))
                     {
                         tradeAccountInfo.TradeAccountEntity.IsChecked = bln;
                     }

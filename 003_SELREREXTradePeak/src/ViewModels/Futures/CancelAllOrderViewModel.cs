@@ -244,7 +244,7 @@ namespace SELREREX.TradePeak.ViewModels.Futures
                 }
                 string tradeUser = string.Format("{0}", args[0]);
                 bool.TryParse(string.Format("{0}", args[1]), out isChecked);
-                foreach (var tradeAccountInfo in TradeAccountInfoList.Where(tradeAccountInfo => tradeAccountInfo.TradeUserEntity.TradeUser.logInUser.Equals(tradeUser)))
+                foreach (var tradeAccountInfo in TradeAccountInfoList.Where(tradeAccountInfo => tradeAccountInfo.TradeUserEntity != null && tradeAccountInfo.TradeUserEntity.TradeUser.logInUser.Equals(tradeUser)))
                 {
                     tradeAccountInfo.TradeAccountEntity.IsChecked = isChecked;
                 }
