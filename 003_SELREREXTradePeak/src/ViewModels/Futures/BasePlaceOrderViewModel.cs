@@ -1410,7 +1410,7 @@ namespace SELREREX.TradePeak.ViewModels.Futures
             // changed on the UI thread.
             System.Windows.Application.Current.Dispatcher.BeginInvoke((Action)delegate()
             {
-                if (currentTickEntity == null || currentTickEntity.Tick == null)
+                if (string.IsNullOrEmpty(poEntity.PO.detail.codeId.code))
                 {
                     return;
                 }
@@ -1419,7 +1419,7 @@ namespace SELREREX.TradePeak.ViewModels.Futures
                 {
                     CodeID codeId = item.Tick.codeId;
                     // Only the first tick for the displayed contract in the batch is used.
-                    if (!codeId.code.Equals(currentTickEntity.Tick.codeId.code))
+                    if (!codeId.code.Equals(poEntity.PO.detail.codeId.code))
                     {
                         continue;
                     }

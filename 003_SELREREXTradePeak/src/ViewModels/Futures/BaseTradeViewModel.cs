@@ -2292,15 +2292,15 @@ namespace SELREREX.TradePeak.ViewModels.Futures
 
             Application.Current.Dispatcher.BeginInvoke(new Action(() =>
             {
-                // Ticks are ignored until a contract with market data has been selected.
-                if (currentTickEntity == null || currentTickEntity.Tick == null)
+                // Ticks are ignored until a contract has been selected.
+                if (string.IsNullOrEmpty(poEntity.PO.detail.codeId.code))
                 {
                     return;
                 }
                 foreach (TickDeepLevelEntity entity in e.TickEntitys)
                 {
                     CodeID codeId = entity.Tick.codeId;
-                    if (codeId.code.Equals(currentTickEntity.Tick.codeId.code))
+                    if (codeId.code.Equals(poEntity.PO.detail.codeId.code))
                     {
                         CurrentTickEntity = entity;
                         UpdatePlaceOrderWhenMarketDataChanged();
