@@ -1413,8 +1413,11 @@ namespace SELREREX.TradePeak.ViewModels.Futures
                 {
                     return null;
                 }
-                // float.Parse throws on text that is not a number.
-                ratio = float.Parse(AdjustPositionParams.AdjustOffset);
+                // Text that is not a number gives no orders.
+                if (!float.TryParse(AdjustPositionParams.AdjustOffset, out ratio))
+                {
+                    return null;
+                }
             }
 
             if (ratio.Equals(0))
@@ -2356,7 +2359,10 @@ namespace SELREREX.TradePeak.ViewModels.Futures
                 {
                     return;
                 }
-                ratio = float.Parse(AdjustPositionParams.AdjustOffset);
+                if (!float.TryParse(AdjustPositionParams.AdjustOffset, out ratio))
+                {
+                    return;
+                }
             }
 
             if (ratio.Equals(0))
