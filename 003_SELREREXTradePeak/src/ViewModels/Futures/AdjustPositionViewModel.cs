@@ -752,6 +752,7 @@ namespace SELREREX.TradePeak.ViewModels.Futures
                 TradeAccountEntity entity = (TradeAccountEntity)e.TradeAccountEntity.Clone();
                 entity.IsChecked = true;
                 RefreshTradeAccountData(entity, e.Action == DataCollectionChangedAction.Remove);
+                CheckTradeAccountCmdExecute();
             }));
         }
 
