@@ -87,13 +87,13 @@ namespace SELREREX.TradePeak.Views.Futures
                     control = new SELREREX.TradePeak.Views.Settings.AccountUserDefMultiple();
                     win = ClientHelper.CreateBaseWindow(this, control, 600, 460, true, false, true);
                     win.ResizeMode = ResizeMode.NoResize;
-                    if (dicWindow.ContainsKey(ViewName.ChangeTradePwd))
+                    if (dicWindow.ContainsKey(ViewName.AccountUserDefMultiple))
                     {
-                        dicWindow[ViewName.ChangeTradePwd] = win;
+                        dicWindow[ViewName.AccountUserDefMultiple] = win;
                     }
                     else
                     {
-                        dicWindow.Add(ViewName.ChangeTradePwd, win);
+                        dicWindow.Add(ViewName.AccountUserDefMultiple, win);
                     }
                     break;
                 case ViewName.ConfirmTriggerPlaceOrder:
