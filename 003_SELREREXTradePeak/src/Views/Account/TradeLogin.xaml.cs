@@ -60,22 +60,16 @@ namespace SELREREX.TradePeak.Views.Account
                 case ViewName.ChangeTradePwd:
                     ucView = new ChangeTradePwd((TradeUserEntity)parameters[0]);
                     window = ClientHelper.CreateBaseWindow(this, ucView, 300, 200, true, false, true);
-                    // Only the first ChangeTradePwd window is recorded. Later ones are shown but
-                    // not stored, and AddTradeUser works the same way.
-                    if (!dicWindow.ContainsKey(ViewName.ChangeTradePwd))
-                    {
-                        dicWindow[ViewName.ChangeTradePwd] = window;
-                    }
+                    // The newest ChangeTradePwd window is recorded, and AddTradeUser works the
+                    // same way.
+                    dicWindow[ViewName.ChangeTradePwd] = window;
                     break;
                 case ViewName.AddTradeUser:
                     window = new BaseWindow
                     {
                         Content = new AddTradeUser()
                     };
-                    if (!dicWindow.ContainsKey(ViewName.AddTradeUser))
-                    {
-                        dicWindow[ViewName.AddTradeUser] = window;
-                    }
+                    dicWindow[ViewName.AddTradeUser] = window;
                     break;
                 case ViewName.ConfirmDialog:
                     string operateName = (string)parameters[0];
