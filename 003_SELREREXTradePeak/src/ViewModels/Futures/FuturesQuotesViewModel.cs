@@ -776,54 +776,59 @@ namespace SELREREX.TradePeak.ViewModels.Futures
             Dictionary<ExchangePlace, Dictionary<string, Dictionary<string, TickDeepLevelEntity>>> tickDics
                 = DataManager.Instance.DataCenter.MarketDataDeepLevelData.TickDics;
 
-            if (exch == ExchangePlace.CUSTOM)
+            // The data center adds contracts and quotes under this lock, so the dictionaries are
+            // read under it too.
+            lock (codeDics)
             {
-                if (category != null && !string.IsNullOrEmpty(category.CategoryID))
+                if (exch == ExchangePlace.CUSTOM)
                 {
-                    foreach (var cme in CustomCpeList)
+                    if (category != null && !string.IsNullOrEmpty(category.CategoryID))
                     {
-                        if (codeDics.ContainsKey(cme.ContractProperty.codeId.code))
+                        foreach (var cme in CustomCpeList)
                         {
-                            // The category is checked against SelectedCategory, not the category
-                            // argument; the two are the same value on every call shown.
-                            if (codeDics[cme.ContractProperty.codeId.code].CodeType == SelectedCategory.CategoryID)
+                            if (codeDics.ContainsKey(cme.ContractProperty.codeId.code))
                             {
-                                // Watchlist rows are clones, so changes to a row do not write back
-                                // into the shared CodeDics entry. Exchange rows below use the data
-                                // center's entities directly.
+                                // The category is checked against SelectedCategory, not the category
+                                // argument; the two are the same value on every call shown.
+                                if (codeDics[cme.ContractProperty.codeId.code].CodeType == SelectedCategory.CategoryID)
+                                {
+                                    // Watchlist rows are clones, so changes to a row do not write back
+                                    // into the shared CodeDics entry. Exchange rows below use the data
+                                    // center's entities directly.
+                                    tdes.Add(codeDics[cme.ContractProperty.codeId.code].TBMemberwiseClone() as TickDeepLevelEntity);
+                                }
+                            }
+                        }
+                    }
+                    else
+                    {
+                        foreach (var cme in CustomCpeList)
+                        {
+                            if (codeDics.ContainsKey(cme.ContractProperty.codeId.code))
+                            {
                                 tdes.Add(codeDics[cme.ContractProperty.codeId.code].TBMemberwiseClone() as TickDeepLevelEntity);
                             }
                         }
                     }
-                }
-                else
+                }           
+                else if (tickDics.ContainsKey(exch.Value))
                 {
-                    foreach (var cme in CustomCpeList)
+                    Dictionary<string, Dictionary<string, TickDeepLevelEntity>> catTdes = tickDics[exch.Value];
+                    if (category != null && !string.IsNullOrEmpty(category.CategoryID) && catTdes.ContainsKey(category.CategoryID))
                     {
-                        if (codeDics.ContainsKey(cme.ContractProperty.codeId.code))
+                        tdes = catTdes[category.CategoryID].Values.ToList();
+                    }
+                    else if ((category == null || string.IsNullOrEmpty(category.CategoryID)))
+                    {
+                        foreach (var key in catTdes.Keys)
                         {
-                            tdes.Add(codeDics[cme.ContractProperty.codeId.code].TBMemberwiseClone() as TickDeepLevelEntity);
+                            tdes.AddRange(catTdes[key].Values);
                         }
                     }
+                    // Exchange panels are always ordered by contract code. Watchlist panels skip this
+                    // and keep the saved watchlist order.
+                    tdes = tdes.OrderBy(it => it.Tick.codeId.code).ToList();
                 }
-            }           
-            else if (tickDics.ContainsKey(exch.Value))
-            {
-                Dictionary<string, Dictionary<string, TickDeepLevelEntity>> catTdes = tickDics[exch.Value];
-                if (category != null && !string.IsNullOrEmpty(category.CategoryID) && catTdes.ContainsKey(category.CategoryID))
-                {
-                    tdes = catTdes[category.CategoryID].Values.ToList();
-                }
-                else if ((category == null || string.IsNullOrEmpty(category.CategoryID)))
-                {
-                    foreach (var key in catTdes.Keys)
-                    {
-                        tdes.AddRange(catTdes[key].Values);
-                    }
-                }
-                // Exchange panels are always ordered by contract code. Watchlist panels skip this
-                // and keep the saved watchlist order.
-                tdes = tdes.OrderBy(it => it.Tick.codeId.code).ToList();
             }
             System.Windows.Application.Current.Dispatcher.BeginInvoke(new Action(() => 
             {
