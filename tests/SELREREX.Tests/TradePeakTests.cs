@@ -141,6 +141,8 @@ namespace SELREREX.Tests
             // A price line only chooses the side; the line itself is not sent.
             ConditionDataEntity openLine = entry.First(c => c.ConditionId == ConditionID.EntryPriceOpenLine);
             openLine.GreateText = false;
+            // So does the previous candle's line; the down line asks for the lower side.
+            ConditionDataEntity downLine = entry.First(c => c.ConditionId == ConditionID.EntryDownLine);
             // A duration in minutes is sent in seconds.
             ConditionDataEntity seconds = entry.First(c => c.ConditionId == ConditionID.EntryOpenLineSeconds);
             seconds.ConditionData.paramList[2].value = "2";
@@ -149,8 +151,10 @@ namespace SELREREX.Tests
             ConditionDataEntity atDate = entry.First(c => c.ConditionId == ConditionID.EntryAtDateTime);
             atDate.ConditionData.paramList[0].value = "09:30:00";
             atDate.ConditionData.paramList[3].value = new DateTime(2015, 9, 9).ToString();
+            // Its time of day is no deviation, so CalcText does not negate it.
+            atDate.CalcText = false;
 
-            List<ConditionData> data = ConditionDataHelper.CoverToConditionDataList(new List<ConditionDataEntity> { turnUp, openLine, seconds, atDate });
+            List<ConditionData> data = ConditionDataHelper.CoverToConditionDataList(new List<ConditionDataEntity> { turnUp, openLine, seconds, atDate, downLine });
 
             Assert.Equal(ConditionParamType.DeviationPercent, data[0].paramList[0].type);
             Assert.Equal((-0.05).ToString(), data[0].paramList[0].value);
@@ -164,6 +168,9 @@ namespace SELREREX.Tests
             ConditionParamValue dateTime = Assert.Single(data[3].paramList);
             Assert.Equal(ConditionParamType.DateTimeConditionType, dateTime.type);
             Assert.Equal(ClientUtils.DateTimeToLongDate(new DateTime(2015, 9, 9, 9, 30, 0)).ToString(), dateTime.value);
+
+            Assert.False(data[4].greate);
+            Assert.Single(data[4].paramList);
         }
     }
 }
