@@ -16,7 +16,7 @@ namespace SELREREX.TradePeak.Converter
         /// The finished statuses, for which no cancel can be sent (the callers skip an order whose
         /// status is in this set).
         /// </summary>
-        public static readonly HashSet<OrderStatus> CanCancelStatus = new HashSet<OrderStatus>
+        public static readonly HashSet<OrderStatus> FinishedStatus = new HashSet<OrderStatus>
         {
             OrderStatus.Filled,
             OrderStatus.PartiallyCancelled,
@@ -33,7 +33,7 @@ namespace SELREREX.TradePeak.Converter
             {
                 return false;
             }
-            return !CanCancelStatus.Contains((OrderStatus)value);
+            return !FinishedStatus.Contains((OrderStatus)value);
         }
 
         public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)

@@ -490,7 +490,7 @@ namespace SELREREX.TradePeak.ViewModels.Futures
 
             // Orders that pass the side and account filter all have a cancellable status, so this
             // second status check removes nothing.
-            var filteredOEList = oecList.Where(orderEntity => !OrderStatusToEnableCancelConverter.CanCancelStatus.Contains(orderEntity.Order.status)).ToList();
+            var filteredOEList = oecList.Where(orderEntity => !OrderStatusToEnableCancelConverter.FinishedStatus.Contains(orderEntity.Order.status)).ToList();
             lock (contractPropertyList)
             {
                 // First drops contracts that no longer have any matching order, then adds
@@ -651,9 +651,9 @@ namespace SELREREX.TradePeak.ViewModels.Futures
         private bool FilterHandlerWithoutCodeID(object oe)
         {
             OrderEntity orderEntity = (OrderEntity)oe;
-            // An order whose status is in CanCancelStatus is rejected, so only orders outside that
+            // An order whose status is in FinishedStatus is rejected, so only orders outside that
             // set are listed and cancelled; CancelOrder uses the same test.
-            var isExists = !OrderStatusToEnableCancelConverter.CanCancelStatus.Contains(orderEntity.Order.status);
+            var isExists = !OrderStatusToEnableCancelConverter.FinishedStatus.Contains(orderEntity.Order.status);
             if (!isExists)
             {
                 return false;
@@ -709,7 +709,7 @@ namespace SELREREX.TradePeak.ViewModels.Futures
                 return false;
             }
 
-            if (OrderStatusToEnableCancelConverter.CanCancelStatus.Contains(orderEntity.Order.status))
+            if (OrderStatusToEnableCancelConverter.FinishedStatus.Contains(orderEntity.Order.status))
             {
                 return false;
             }

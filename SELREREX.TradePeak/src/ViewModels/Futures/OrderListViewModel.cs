@@ -407,8 +407,8 @@ namespace SELREREX.TradePeak.ViewModels.Futures
             {
                 return;
             }
-            // Orders whose status is in CanCancelStatus are skipped and no request is sent.
-            if (OrderStatusToEnableCancelConverter.CanCancelStatus.Contains(orderEntity.Order.status))
+            // Orders whose status is in FinishedStatus are skipped and no request is sent.
+            if (OrderStatusToEnableCancelConverter.FinishedStatus.Contains(orderEntity.Order.status))
             {
                 return;
             }
