@@ -14,7 +14,7 @@ namespace SELREREX.TradePeak.Common
     public class VersionHelper
     {
         /// <summary>
-        /// With the pre-increment test below, the loop body runs for zanshi 1 and 2 only, so at
+        /// With the pre-increment test below, the loop body runs for attempt 1 and 2 only, so at
         /// most two CheckVersion calls are made.
         /// </summary>
         private const int CheckVersionTimes = 3;
@@ -53,14 +53,14 @@ namespace SELREREX.TradePeak.Common
         {
             bool ret = false;
 
-            int zanshi = 0;
+            int attempt = 0;
             int interval = 100;
             CppBllWrapper.UpdateInfo bllUpdate = null;
 
             ITradeServiceClr bll = CServiceFactory.CreateService();
             Version installedVersion = UpdaterHelper.GetInstalledVersion(Assembly.GetEntryAssembly());
             serverUpdateInfo = null;
-            while ((zanshi = zanshi + 1) < CheckVersionTimes)
+            while ((attempt = attempt + 1) < CheckVersionTimes)
             {
                 CallResult cr = bll.CheckVersion(SysGlobals.PublicIP, string.Format("{0}", installedVersion), out bllUpdate);
                 if (cr.Succcess || (bllUpdate != null && !string.IsNullOrEmpty(bllUpdate.updateUrl)))
@@ -73,11 +73,11 @@ namespace SELREREX.TradePeak.Common
                 }
                 // Waits 100 ms after the first failure and 200 ms after the second, including
                 // before the timeout message.
-                Thread.Sleep(zanshi * interval);
+                Thread.Sleep(attempt * interval);
             }
 
-            // Reached only when no attempt broke out, leaving zanshi at 3.
-            if (zanshi >= CheckVersionTimes)
+            // Reached only when no attempt broke out, leaving attempt at 3.
+            if (attempt >= CheckVersionTimes)
             {
                 SELREREX.Utility.Common.ClientMessage.ShowMessage("连接服务器超时");
             }
