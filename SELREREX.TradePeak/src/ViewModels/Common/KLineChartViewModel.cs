@@ -33,7 +33,7 @@ namespace SELREREX.TradePeak.ViewModels.Common
 
         public bool IsInitialized { get; private set; }              // 是否已完成初始化
 
-        public IndexRange SAMPLERANGE = new IndexRange(0, 200); // K线最新数据绘制范围
+        public IndexRange SAMPLERANGE = new IndexRange(0, CONSTSAMPLE); // K线最新数据绘制范围
         private int maxTickCount;                           // 当前K线图已加载K线条数
         public int MaxTickCount { get { return maxTickCount; } }
         private SELREREX.TradePeak.Models.Settings.CommoditySettingsEntity commoditySettings;        // 合约设置实体
