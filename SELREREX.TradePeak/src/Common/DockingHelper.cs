@@ -142,7 +142,7 @@ namespace SELREREX.TradePeak.Common
             return parent;
         }
 
-        public static void GetRestoredDockingMangerContent(DockingManager manager, ManagedContent managedContent)
+        public static void GetRestoredDockingMangerContent(DockingManager manager, ref ManagedContent managedContent)
         {
             if (manager == null || managedContent == null)
                 return;
@@ -171,7 +171,7 @@ namespace SELREREX.TradePeak.Common
         /// </summary>
         public static ResizingPanel GetRestoredResizingPanelByContent(DockingManager manager, ManagedContent managedContent)
         {
-            GetRestoredDockingMangerContent(manager, managedContent);
+            GetRestoredDockingMangerContent(manager, ref managedContent);
 
             object parent = null;
             ResizingPanel resizingPanel = null;
