@@ -71,11 +71,10 @@ namespace SELREREX.TradePeak.ViewModels.Futures
         /// </summary>
         public CoverAssistantSettingViewModel()
         {
-            // The saved files are applied before the default rows are added. At this point both
-            // lists are still empty when they reach RestoreConfigCondition, and InitData then
-            // appends the defaults. The trigger screen does these two steps in the opposite order.
-            LoadConditions();
+            // The default rows are added first, so RestoreConfigCondition receives the populated
+            // lists and can apply the saved settings onto them, as on the trigger screen.
             InitData();
+            LoadConditions();
         }
 
         public override void Cleanup()
